@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class StarBar : MonoBehaviour {
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+
+	}
+
+	public void SetScore(int score)
+	{
+	    // Any score is limited to 0 to 3 stars.
+	    score = Mathf.Clamp(score, 0, 3);
+		Debug.Log(score);
+	}
+}

@@ -103,6 +103,7 @@ public class Fun_Play_Audio : MonoBehaviour {
             
             /* 标记 */
             Play_AudioSource.Play();
+            subtitle_CS_CS.Subtitl_set();
             Is_Original_Sound_Plays     = true;
 
             /* 负责角色动画 */

@@ -83,6 +83,9 @@ public class Magic_Card_Control : MonoBehaviour
 				animal_mode_array++;
 			}
 		}
+		if (Animail_Card_Card == true && Environment_Card_ImageTarget.GetComponent<TrackableBehaviour>().CurrentStatus == TrackableBehaviour.Status.TRACKED) {
+			Show_Environment_Card = true;
+		}
 		if (Show_Environment_Card == true && Is_Environment_Card_ImageTarget == false) {
             Is_Environment_Card_ImageTarget = true;
 			Get_All_Card_Scene = Instantiate(All_Card_Scene) as GameObject;
@@ -90,6 +93,14 @@ public class Magic_Card_Control : MonoBehaviour
 				Get_Environment[e] = Instantiate(Environment_Object[e]) as GameObject;
 			}
         }
+		// Once the scenery is built: pick it once per pairing, and pair while the environment card is tracked.
+		if (Is_Environment_Card_ImageTarget == true) {
+			if (Is_Show_Card_Terrain == false) {
+				Show_Environment(Add_Animail_Object);
+			}
+			Pair(Environment_Card_ImageTarget.GetComponent<TrackableBehaviour>().CurrentStatus == TrackableBehaviour.Status.TRACKED);
+		}
+		Is_Show_Environment_object = Is_Show;
 		// Each animal is created only once until Clear_Object resets its flag.
 		if (CanAddAnimalObject == true && Is_Animail_Card_ImageTarget[Add_Animail_Object] == false) {
 			Is_Animail_Card_ImageTarget[Add_Animail_Object] = true;

@@ -120,7 +120,7 @@ public class Gyro_Control : MonoBehaviour {
 				for (int i = 0; i < Input.touchCount; i++) {
 					if (Input.touchCount < 2) {
 						pos = Camera.main.WorldToScreenPoint (transform.localPosition);
-						pos = Input.GetTouch (i).position - pos;
+						pos = (Vector3)Input.GetTouch (i).position - pos;
 						ang = (Mathf.Atan2 (pos.y, pos.x) * (180 / Mathf.PI) - Base_Touch_angle);
 						GetComponent<RectTransform> ().localEulerAngles = new Vector3 (0, 0, ang);
 					}
@@ -187,7 +187,7 @@ public class Gyro_Control : MonoBehaviour {
 		} else {
 			for (int i = 0; i < Input.touchCount; i++) {
 				if (Input.touchCount < 2) {
-					pos = Input.GetTouch (i).position - pos;
+					pos = (Vector3)Input.GetTouch (i).position - pos;
 				}
 			}
 		}

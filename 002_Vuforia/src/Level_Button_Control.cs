@@ -23,7 +23,7 @@ public class Level_Button_Control : MonoBehaviour
 	{
 		if (Show_NotFunctionUI.activeSelf && Get_PromptUI_Time > 0) {
 			Get_PromptUI_Time = Get_PromptUI_Time - Time.deltaTime;
-			if (Get_PromptUI_Time < 0) {
+			if (Get_PromptUI_Time <= 0) {
 				Show_NotFunctionUI.SetActive (false);
 			}
 

@@ -142,7 +142,7 @@ public class AR_Touch_P3_Animation : MonoBehaviour {
 				Touch_Duck_Loop = false;
 
 				End_Move_Back = false;
-				End_Move_Back = false;
+				Voice_end = false;
 
 			}
 
@@ -150,7 +150,7 @@ public class AR_Touch_P3_Animation : MonoBehaviour {
 
 
 		// Voice_end lets this run once per duck tap, after the guidance stops. It is cleared again
-		// when the duck starts moving.
+		// when the duck stops.
 		if(!Duck_Help_Audio.GetComponent<AudioSource>().isPlaying && End_Move_Back == true && Voice_end == false){ //語音撥放完畢
 
 				Voice_end = true;
@@ -178,7 +178,6 @@ public class AR_Touch_P3_Animation : MonoBehaviour {
 					P3_Duck.GetComponent<Animator> ().Play ("Walk", -1, 0);
 					P3_Duck.GetComponent<Animation> ().Play ("Duck_Move");
 
-					Voice_end = false;
 					Is_Duck_Move = true; // 開始移動小鴨
 
 

@@ -68,6 +68,7 @@ public class CaptureScript : MonoBehaviour
         // UI is hidden so it does not appear in the capture.
         ui.SetActive(false);
         screenshot.Capture();
+        StartCoroutine(ApplyTexture());
     }
 
     public void BackClicked()

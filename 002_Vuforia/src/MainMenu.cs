@@ -24,8 +24,8 @@ public class MainMenu : MonoBehaviour
             // starting size.
             Texture2D tex = new Texture2D(Screen.width, Screen.height);
             tex.LoadImage(fileData);
-            displayPanel.GetComponentInChildren<RawImage>().texture = tex;
             displayPanel.SetActive(true);
+            displayPanel.GetComponentInChildren<RawImage>().texture = tex;
         }
     }
 

@@ -9,13 +9,13 @@ namespace UnityEngine
 {
     static class WebFetch
     {
-        static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
-
         // Bytes of a file:// or http(s) address; throws on any failure.
         internal static async Task<byte[]> Get(string url)
         {
             if (!Uri.TryCreate(url, UriKind.Absolute, out Uri uri)) throw new ArgumentException("Invalid URL: " + url);
             if (uri.IsFile) return File.ReadAllBytes(uri.LocalPath);
+            // A client per request: it takes the proxy in force now (HttpClient.DefaultProxy), not the first one.
+            using var client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
             using var resp = await client.GetAsync(uri).ConfigureAwait(false);
             return await resp.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
         }

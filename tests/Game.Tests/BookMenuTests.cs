@@ -36,10 +36,8 @@ public class BookMenuTests : SceneTest
         video = Add<talvirel.MPMP>("Video");
         video.duration = 2;
         var c = Add<Start_Movie_Control>("Movie");
-        c.Video_Script = video;
-        c.Video_Play_Path = new[] { "Logo.mp4", "Intro.mp4" };
-        c.GO_StartMenu_Scene = "Start_UI";
-        c.GO_Loading_Scene = "Loading";
+        c.Video_Script = video; c.Video_Play_Path = new[] { "Logo.mp4", "Intro.mp4" };
+        c.GO_StartMenu_Scene = "Start_UI"; c.GO_Loading_Scene = "Loading";
     }
 
     // The loading scene: the bar image and the holder of the loading animations (Resources/Loading_UI/*).
@@ -56,8 +54,7 @@ public class BookMenuTests : SceneTest
     {
         menu = Add<Level_Button_Control>("Levels");
         menu.GO_Loading_Scene = "Loading";
-        menu.Shopping_Button_Android = "https://shop.example/android";
-        menu.Shopping_Button_IOS = "https://shop.example/ios";
+        menu.Shopping_Button_Android = "https://shop.example/android"; menu.Shopping_Button_IOS = "https://shop.example/ios";
         menu.Show_NotFunctionUI = prompt = Add<Animator>("NotOpen").gameObject;
         prompt.SetActive(false);
         menu.Set_PromptUI_Time = 1;

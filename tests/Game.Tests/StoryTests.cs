@@ -21,13 +21,8 @@ public class StoryTests : SceneTest
 
     sealed class Book
     {
-        public Fun_System Sys;
-        public Fun_Play_Audio Audio;
-        public Fun_Start_Anim Intro;
-        public AudioSource Voice;
-        public Text Story, Counter, Subtitle;
-        public Image WavBtn;
-        public GameObject Cover, CoverUI, End;
+        public Fun_System Sys; public Fun_Play_Audio Audio; public Fun_Start_Anim Intro; public AudioSource Voice;
+        public Text Story, Counter, Subtitle; public Image WavBtn; public GameObject Cover, CoverUI, End;
     }
 
     // The reading scene with 11 pages in two languages: narration "L{lang}P{page}" of 2 s, subtitle lines
@@ -42,9 +37,7 @@ public class StoryTests : SceneTest
             var set = Add<Fun_Set_Audio>("Clips");
             var wav = Add<Fun_Load_Wav>("Recordings");
             var sub = Add<subtitle_CS>("Subtitles");
-            sys.All_Page = Pages;
-            sys.All_Length = 2;
-            sys.Language_Num = language;
+            sys.All_Page = Pages; sys.All_Length = 2; sys.Language_Num = language;
             sys.Start_BG = b.Cover = new GameObject("Cover");
             sys.Start_Anim = b.Cover.AddComponent<Animator>();
             b.CoverUI = new GameObject("CoverUI");
@@ -71,37 +64,25 @@ public class StoryTests : SceneTest
                     };
                 }
             }
-            sys.Next_Btn = new GameObject("Next");
-            sys.Up_Btn = new GameObject("Up");
+            sys.Next_Btn = new GameObject("Next"); sys.Up_Btn = new GameObject("Up");
             sys.Up_Btn.SetActive(false);
             sys.this_Page_Text = b.Counter = Add<Text>("Counter");
-            sys.Page_Text_1 = new[] { "Page ", "Seite " };
-            sys.Page_Text_2 = new[] { " of ", " von " };
-            sys.Page_Text_3 = new[] { "", "" };
+            sys.Page_Text_1 = new[] { "Page ", "Seite " }; sys.Page_Text_2 = new[] { " of ", " von " }; sys.Page_Text_3 = new[] { "", "" };
             sys.story_Text = b.Story = Add<Text>("StoryText");
-            b.End = new GameObject("TheEnd");
+            sys.Atlast_Page_Object = new[] { b.End = new GameObject("TheEnd") };
             b.End.SetActive(false);
-            sys.Atlast_Page_Object = new[] { b.End };
 
             audio.Play_AudioSource = b.Voice = audio.gameObject.AddComponent<AudioSource>();
-            audio.Fun_Load_Wav_CS = wav;
-            audio.subtitle_CS_CS = sub;
-            audio.Fun_Set_Audio_JS = set;
-            audio.Fun_System_CS = sys;
+            audio.Fun_Load_Wav_CS = wav; audio.subtitle_CS_CS = sub; audio.Fun_Set_Audio_JS = set; audio.Fun_System_CS = sys;
             audio.Original_Btn_Anim = Add<Animator>("OriginalBtn");
             audio.Wav_Btn_Anim = Add<Animator>("WavBtn");
-            wav.Fun_System_CS = sys;
-            wav.Wav_Name = "Rec";
-            wav.Rector_Time = new float[Pages];
-            wav.Rector_Wav = new AudioClip[Pages];
+            wav.Fun_System_CS = sys; wav.Wav_Name = "Rec";
+            wav.Rector_Time = new float[Pages]; wav.Rector_Wav = new AudioClip[Pages];
             wav.Wav_Btn = b.WavBtn = audio.Wav_Btn_Anim.gameObject.AddComponent<Image>();
-            sub.Fun_Play_Audio_CS = audio;
-            sub.Fun_System_CS = sys;
+            sub.Fun_Play_Audio_CS = audio; sub.Fun_System_CS = sys;
             sub.subtitle_Text = b.Subtitle = Add<Text>("Subtitle");
             b.Intro = Add<Fun_Start_Anim>("Intro");
-            b.Intro.Start_BG = b.Cover;
-            b.Intro.StartAll_UI = b.CoverUI;
-            b.Intro.Fun_Play_Audio_CS = audio;
+            b.Intro.Start_BG = b.Cover; b.Intro.StartAll_UI = b.CoverUI; b.Intro.Fun_Play_Audio_CS = audio;
             extra?.Invoke(sys);
         });
         return b;
@@ -122,9 +103,7 @@ public class StoryTests : SceneTest
 
     static Transform Spot(string name, float x, float z = 0)
     {
-        var t = new GameObject(name).transform;
-        t.position = new Vector3(x, 0, z);
-        return t;
+        var t = new GameObject(name).transform; t.position = new Vector3(x, 0, z); return t;
     }
 
     static bool Is(Animator a, string state) => a.GetCurrentAnimatorStateInfo(0).IsName(state);
@@ -241,19 +220,12 @@ public class StoryTests : SceneTest
             duckAnim.transform.SetParent(page);
             var walk = Add<Fun_P2>("DuckWalk");
             walk.transform.SetParent(page);
-            walk.Duck_Anim = duckAnim;
-            walk.Duck_Position = duckAnim.transform;
-            walk.Start_Position = Spot("Home", 0);
-            walk.Target_Position = Spot("Pond", 5);
-            walk.Sad_Time = 1;
-            walk.Speeds = 10;
-            walk.Anim_Naqme_1 = "Walk";
-            walk.Anim_Naqme_2 = "Sad";
-            walk.Fun_System_CS = sys;
-            cowAnim = Add<Animator>("Cow");
+            walk.Duck_Anim = duckAnim; walk.Duck_Position = duckAnim.transform;
+            walk.Start_Position = Spot("Home", 0); walk.Target_Position = Spot("Pond", 5);
+            walk.Sad_Time = 1; walk.Speeds = 10; walk.Fun_System_CS = sys;
+            walk.Anim_Naqme_1 = "Walk"; walk.Anim_Naqme_2 = "Sad";
             var chew = Add<Plays_Anim>("CowChew");
-            chew.Play_Anim = cowAnim;
-            chew.Anim_Name = "Chew";
+            chew.Play_Anim = cowAnim = Add<Animator>("Cow"); chew.Anim_Name = "Chew";
         });
         var duck = duckAnim.transform;
         Frames(1, Dt);
@@ -290,13 +262,10 @@ public class StoryTests : SceneTest
             p7.Duck_Anim = Add<Animator>("PacingDuck");
             p7.Duck_Anim.transform.SetParent(scene);
             p7.Duck_Position = duck = p7.Duck_Anim.transform;
-            p7.Start_Position = Spot("A", 0);
-            p7.Target_Position = Spot("B", 40);
+            p7.Start_Position = Spot("A", 0); p7.Target_Position = Spot("B", 40);
             p7.Women_Position = woman = new GameObject("Woman").transform;
             woman.SetParent(scene);
-            p7.Women_Start_Position = Spot("Door", 0);
-            p7.Women_Target_Position = Spot("Yard", 300);
-            p7.Woment_Times = 0.5f;
+            p7.Women_Start_Position = Spot("Door", 0); p7.Women_Target_Position = Spot("Yard", 300); p7.Woment_Times = 0.5f;
             p7.Famil_Obj = family = new GameObject("Family");
             family.transform.SetParent(scene);
             p7.Swim_Duck_Position = swim = new GameObject("SwimDuck").transform;
@@ -356,34 +325,20 @@ public class StoryTests : SceneTest
             var p3 = Add<Fun_P3>("P3");
             p3.Duck_Anim = p3Duck = Add<Animator>("P3Duck");
             p3.Duck_Position = p3Duck.transform;
-            p3.Start_Position = Spot("P3Home", 0);
-            p3.Target_Position = Spot("P3Gate", 5);
-            p3.Start_Times = 0.5f;
-            p3.Sad_Time = 0.5f;
-            p3.Speeds = 10;
-            p3.Anim_Naqme_1 = "Walk";
-            p3.Anim_Naqme_2 = "Idle";
-            p3.Fun_System_CS = sys;
+            p3.Start_Position = Spot("P3Home", 0); p3.Target_Position = Spot("P3Gate", 5);
+            p3.Start_Times = 0.5f; p3.Sad_Time = 0.5f; p3.Speeds = 10;
+            p3.Anim_Naqme_1 = "Walk"; p3.Anim_Naqme_2 = "Idle"; p3.Fun_System_CS = sys;
             var p4 = Add<Fun_P4>("P4");
             p4.Duck_Anim = p4Duck = Add<Animator>("P4Duck");
-            p4.Duck_Obj = p4Duck.gameObject;
-            p4.Cow_Anim = cow = Add<Animator>("Cow");
-            p4.Start_Position = Spot("P4Home", 0);
-            p4.Target_Position = Spot("P4Barn", 5);
-            p4.Move_Speeds = 10;
-            p4.Cow_Talk_Time = 0.5f;
-            p4.Cow_Talking_Time = 0.5f;
-            p4.Fun_System_CS = sys;
+            p4.Duck_Obj = p4Duck.gameObject; p4.Cow_Anim = cow = Add<Animator>("Cow");
+            p4.Start_Position = Spot("P4Home", 0); p4.Target_Position = Spot("P4Barn", 5);
+            p4.Move_Speeds = 10; p4.Cow_Talk_Time = 0.5f; p4.Cow_Talking_Time = 0.5f; p4.Fun_System_CS = sys;
             var p5 = Add<Fun_P5>("P5");
             p5.Duck_Anim = p5Duck = Add<Animator>("P5Duck");
-            p5.Duck_Position = p5Duck.transform;
-            p5.Sheep_Anim = sheep = Add<Animator>("Sheep");
-            p5.Start_Position = Spot("P5Home", 0);
-            p5.Target_Position = Spot("P5Field", 40);
-            p5.Sad_Time = 1;
-            p5.Sheep_Set_Angre_Time = 0.5f;
-            p5.Angry_Obj = angry = new GameObject("Angry");
-            p5.Fun_System_CS = sys;
+            p5.Duck_Position = p5Duck.transform; p5.Sheep_Anim = sheep = Add<Animator>("Sheep");
+            p5.Start_Position = Spot("P5Home", 0); p5.Target_Position = Spot("P5Field", 40);
+            p5.Sad_Time = 1; p5.Sheep_Set_Angre_Time = 0.5f;
+            p5.Angry_Obj = angry = new GameObject("Angry"); p5.Fun_System_CS = sys;
         });
         Frames(2, Dt);                                   // P3's duck waits 0.5 s before setting out
         Assert.Equal(0f, p3Duck.transform.position.x, 3);

@@ -72,11 +72,14 @@ namespace UnityEngine
         public static void MouseUp(Vector3 position, int button = 0) =>
             queuedInput.Add(() => { Input.mousePosition = position; Input.up[button] = true; });
         public static void MouseMove(Vector3 position) => queuedInput.Add(() => Input.mousePosition = position);
-        /// <summary>One touch for the next frame (call again for more fingers); also moves Input.mousePosition there.</summary>
+        /// <summary>One touch for the next frame (call again for more fingers); also moves Input.mousePosition there, and the first finger presses or releases the mouse button.</summary>
         public static void Touch(TouchPhase phase, Vector2 position) => queuedInput.Add(() =>
         {
             Input.touches.Add(new UnityEngine.Touch { fingerId = Input.touches.Count, phase = phase, position = position });
             Input.mousePosition = position;
+            // The first finger also acts as the left mouse button, as on a handheld.
+            if (Input.touches.Count == 1 && phase == TouchPhase.Began) Input.down[0] = true;
+            if (Input.touches.Count == 1 && (phase == TouchPhase.Ended || phase == TouchPhase.Canceled)) Input.up[0] = true;
         });
         public static void Gyro(Quaternion attitude) => queuedInput.Add(() => Input.gyro.attitude = attitude);
         public static void Key(KeyCode key) => queuedInput.Add(() => Input.keys.Add(key));
@@ -194,9 +197,10 @@ namespace UnityEngine
 
         internal static List<GameObject> Subtree(GameObject g)
         {
-            var list = new List<GameObject> { g };
-            for (int i = 0; i < list.Count; i++)
-                foreach (Transform k in list[i].tr.kids) list.Add(k.go);
+            // Depth first, as the engine searches children.
+            var list = new List<GameObject>();
+            void Walk(GameObject x) { list.Add(x); foreach (Transform k in x.tr.kids) Walk(k.go); }
+            Walk(g);
             return list;
         }
 

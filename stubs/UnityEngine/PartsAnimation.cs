@@ -91,7 +91,8 @@ namespace UnityEngine
         float Length(string clip) => lengths.TryGetValue(clip, out var l) ? l : 1f;
 
         public bool Play() => Play(defaultClip);
-        public bool Play(string animation) { current = animation; time = 0f; return true; }
+        // A clip already playing goes on without rewinding.
+        public bool Play(string animation) { if (current != animation) { current = animation; time = 0f; } return true; }
         public void Stop() => current = null;
         public bool IsPlaying(string name) => current != null && current == name;
         public bool isPlaying => current != null;

@@ -268,10 +268,10 @@ public class CarGameSystem : MonoBehaviour
 		{
 			this.StartPlayGameFunction();
 		}
-		// The round ends when every pair is found or the countdown drops below zero. The rating
+		// The round ends when every pair is found or the countdown runs out (reaches zero). The rating
 		// branch then runs each frame; it only enables stars, so a higher result never turns lower
 		// ones off.
-		if ((YesCardNumber == (CardPositions_Length / 2) || !(Countdown_GameTimes >= 0)))
+		if ((YesCardNumber == (CardPositions_Length / 2) || !(Countdown_GameTimes > 0)))
 		{
 			passnumber.text = YesCardNumber.ToString();
 			// Stars by pairs found: 11 or more 5, 9 to 10 4, 7 to 8 3, 5 to 6 2, 3 to 4 1, fewer

@@ -194,6 +194,7 @@ public class Magic_Card_Control : MonoBehaviour
         Prompt_UI.SetActive(false);
 
         Is_Environment_Card_ImageTarget = false;
+        Is_Show_Card_Terrain = false;
         Is_Show = false;
         Animail_Card_Card = false;
     }

@@ -13,7 +13,7 @@ public class ArCardTests : SceneTest
     // Camera at z -10, orthographic size 5: 76.8 pixels a unit, screen centre on the origin.
     static readonly Vector3 CloseAt = new Vector3(972, 729, 0), DuckAt = new Vector3(512, 384, 0), PigAt = new Vector3(512, 392, 0);
     const int Dog = 7;
-    const string Album = "/mnt/sdcard/DCIM";   // where the colouring photo is moved (a fixed Android path)
+    const string Album = "/mnt/sdcard/DCIM";  // where the colouring photo is moved (a fixed Android path)
 
     public ArCardTests()
     {
@@ -42,15 +42,11 @@ public class ArCardTests : SceneTest
         var s = new Ar();
         Host.Build(() =>
         {
-            var cam = s.Cam = new GameObject("ARCamera") { tag = "MainCamera" };
+            var cam = s.Cam = new GameObject("ARCamera", typeof(Camera), typeof(AudioListener), typeof(ARController)) { tag = "MainCamera" };
             cam.transform.position = new Vector3(0, 0, -10);
-            cam.AddComponent<Camera>();
-            cam.AddComponent<AudioListener>();
-            cam.AddComponent<ARController>();
             var show = cam.AddComponent<AR_Show_Control>();
             s.Rot = Add<Control_Rotation_Size>("Rotation_Size");
-            s.Rot.Is_PC = true;
-            s.Rot.Rotation_Size_UI = Off(new GameObject("Rotation_Size_UI"));
+            (s.Rot.Is_PC, s.Rot.Rotation_Size_UI) = (true, Off("Rotation_Size_UI"));
             Add<AstarPath>("AStar");
             var sparkle = Host.Prefab("Sparkle");
             var ps = sparkle.AddComponent<ParticleSystem>();
@@ -58,7 +54,12 @@ public class ArCardTests : SceneTest
             sparkle.AddComponent<Particle_Control>().Get_Particle = ps;
             show.Magic_Card_Control_CS = MagicCards(s, cam, sparkle);
             show.New_Capture_Camera_CS = s.Capture = Colouring(s, cam);
-            show.DM_Video_Manager_CS = DmVideo();
+            var dm = show.DM_Video_Manager_CS = Add<DM_Video_Manager>("DM_Video");
+            dm.DM_ImageTarget = Target("DM_ImageTarget");
+            dm.DMVideo_Control = dm.gameObject.AddComponent<MPMP>();
+            dm.DM_Video_Show = Off("DM_Video_Show");
+            dm.Not_NetWork_LoadVideo_Prompt = Off("DM_Prompt");
+            dm.Not_NetWork_LoadVideo_PromptText = Add<Text>("DM_Prompt_Text");
             ArButton(s, cam);
         });
         return s;
@@ -68,8 +69,7 @@ public class ArCardTests : SceneTest
     static Magic_Card_Control MagicCards(Ar s, GameObject cam, GameObject sparkle)
     {
         var m = Add<Magic_Card_Control>("Magic_Card");
-        m.Prompt_UI = new GameObject("Magic_Prompt");
-        m.AR_Camera = cam;
+        (m.Prompt_UI, m.AR_Camera) = (new GameObject("Magic_Prompt"), cam);
         m.Environment_Card_ImageTarget = s.EnvCard = Target("Card_Environment_ImageTarget");
         m.All_Card_Scene = Host.Prefab("All_Card_Scene");
         var pond = Host.Prefab("Pond");
@@ -89,15 +89,11 @@ public class ArCardTests : SceneTest
         var duck = m.Animail_Object[0] = Host.Prefab("Duck_Object");
         duck.AddComponent<BoxCollider>();
         var d = duck.AddComponent<Duck_Status>();
-        d.Show_Down_Animation = Child(duck, "Show_Down").AddComponent<Animator>();
-        d.Duck_Animation = Child(duck, "Duck_Animation");
-        d.Duck_Animation.AddComponent<Animator>();
+        d.Show_Down_Animation = Anim(duck, "Show_Down");
+        d.Duck_Animation = Anim(duck, "Duck_Animation").gameObject;
         Child(d.Duck_Animation, "Body").AddComponent<MeshRenderer>();
         d.Swim__Move_pos = new GameObject[3];
-        d.Swim_Move_Speed = 0.1f;
-        d.Rotate_line = 0.5f;
-        d.dis = 0.2f;
-        d.ParticleObject = sparkle;
+        (d.Swim_Move_Speed, d.Rotate_line, d.dis, d.ParticleObject) = (0.1f, 0.5f, 0.2f, sparkle);
         Tappable(duck, d.Duck_Animation, "Quack");
         var water = m.Animal_Environment_Object[0] = Host.Prefab("Duck_Environment_Animation");
         Child(water, "Duck_Diving_Pos", new Vector3(1, 0, 0));
@@ -106,16 +102,12 @@ public class ArCardTests : SceneTest
 
         var dog = m.Animail_Object[Dog] = Host.Prefab("Dog_Object");
         dog.AddComponent<BoxCollider>();
-        var ai = dog.AddComponent<AILerp>();
-        ai.enabled = false;
-        ai.speed = 6;
         var g = dog.AddComponent<Dog_Status>();
-        g.ailerp = ai;
-        g.Dog_ani = Child(dog, "Dog_ani").AddComponent<Animator>();
-        g.Dog_Show_Control = Child(dog, "Dog_Show").AddComponent<Animator>();
+        var ai = g.ailerp = dog.AddComponent<AILerp>();
+        ai.enabled = false;
+        (g.Dog_ani, g.Dog_Show_Control) = (Anim(dog, "Dog_ani"), Anim(dog, "Dog_Show"));
         g.Control_Dog_renderer = Child(dog, "Body").AddComponent<MeshRenderer>();
-        g.Dog_Start_Status = new[] { "Idle", "Wag" };
-        g.ParticleObject = sparkle;
+        (g.Dog_Start_Status, g.ParticleObject) = (new[] { "Idle", "Wag" }, sparkle);
         Tappable(dog, g.Dog_ani.gameObject, "Woof");
         var farm = m.Animal_Environment_Object[Dog] = Host.Prefab("Dog_Environment_Animation");
         Child(farm, "Dog_Show_Pos", new Vector3(0, 0, -3));
@@ -127,11 +119,8 @@ public class ArCardTests : SceneTest
             sheep.tag = "Sheep";
             sheep.AddComponent<BoxCollider>();
             var c = sheep.AddComponent<Dog_Environment_Control>();
-            c.ailerp = sheep.AddComponent<AILerp>();
+            (c.ailerp, c.Random_Move_Pos, c.Move_Home_Pos, c.Sheep_Object) = (sheep.AddComponent<AILerp>(), grass, home, Anim(sheep, "Sheep_ani"));
             c.ailerp.speed = 1;
-            c.Random_Move_Pos = grass;
-            c.Move_Home_Pos = home;
-            c.Sheep_Object = Child(sheep, "Sheep_ani").AddComponent<Animator>();
         }
         return m;
     }
@@ -139,13 +128,8 @@ public class ArCardTests : SceneTest
     static void Tappable(GameObject animal, GameObject anim, string sound)
     {
         var t = animal.AddComponent<Touch_AnimationSound>();
-        t.Animal_Animation = anim;
-        t.Animal_Move_Animation = Child(animal, "Move");
-        t.Animal_Move_Animation.AddComponent<Animator>();
-        t.Add_Sound_Object = Host.Prefab(sound);
-        t.Self_Sound = Sound(t.Add_Sound_Object, sound).clip;
-        t.Play_Animation = "Touch";
-        t.Play_Initial_Animation = "Idle";
+        (t.Animal_Animation, t.Animal_Move_Animation, t.Add_Sound_Object) = (anim, Anim(animal, "Move").gameObject, Host.Prefab(sound));
+        (t.Self_Sound, t.Play_Animation, t.Play_Initial_Animation) = (Sound(t.Add_Sound_Object, sound).clip, "Touch", "Idle");
     }
 
     // The colouring page: capture quad with its render camera, timer, picture UI, and the pig saved hidden.
@@ -156,49 +140,36 @@ public class ArCardTests : SceneTest
         c.transform.localScale = new Vector3(4, 3, 0.01f);
         c.Capture_Camera = Child(c.gameObject, "Capture_Camera");
         c.Capture_Camera.AddComponent<Camera>().targetTexture = new RenderTexture(64, 48, 24);
-        c.angle_obj = new[] { At(-2, 1.5f), At(2, 1.5f), At(2, -1.5f), At(-2, -1.5f) };
+        c.angle_obj = new[] { (-2, 1.5f), (2, 1.5f), (2, -1.5f), (-2, -1.5f) }.Select(p => Obj("Corner", new Vector3(p.Item1, p.Item2, 0))).ToArray();
         c.ImageTarget = new[] { s.ColourPage = Target("Page_Pig") };
         c.Check_Camera = c.AR_Camera = cam;
-        c.Check_Range = Off(new GameObject("Check_Range"));
-        c.Timer_UI_All_Object = Off(new GameObject("Timer"));
-        c.Timer_Number_Run = Child(c.Timer_UI_All_Object, "Number").AddComponent<Animator>();
-        c.Timer_Run = Child(c.Timer_UI_All_Object, "Ring").AddComponent<Animator>();
+        c.Check_Range = Off("Check_Range");
+        c.Timer_UI_All_Object = Off("Timer");
+        (c.Timer_Number_Run, c.Timer_Run) = (Anim(c.Timer_UI_All_Object, "Number"), Anim(c.Timer_UI_All_Object, "Ring"));
         c.Start_Music = s.ColourMusic = Sound(new GameObject("Colour_Music"), "Tada");
-        c.Music_Control = Enumerable.Range(0, 5).Select(i => Sound(new GameObject("Music" + i), "Music" + i)).ToArray();
+        c.Music_Control = Enumerable.Range(0, 5).Select(i => Sound(new GameObject("Music" + i), "Loop" + i)).ToArray();
         c.Set_Capture_Texture_Name = new[] { "1_Pig" };
-        c.Picture_UI = Off(new GameObject("Picture_Button"));
+        c.Picture_UI = Off("Picture_Button");
         c.AR_UI = new GameObject("AR_UI");
         c.Picture_CenterObject = s.PictureCenter = Child(cam, "Picture_Center", new Vector3(0, 0, 5));
-        c.Picture_Frame = Off(new GameObject("Picture_Frame"));
-        c.Prompt_UI = Off(new GameObject("Colour_Prompt"));
-        c.Show_PictureUI_obj = Off(new GameObject("Show_Picture"));
+        c.Picture_Frame = Off("Picture_Frame");
+        c.Prompt_UI = Off("Colour_Prompt");
+        c.Show_PictureUI_obj = Off("Show_Picture");
         c.Get_Touch_Picture = Add<RawImage>("Snapshot");
-        c.SavePicture_Text_obj = Off(new GameObject("Saving"));
-        c.SavePicture_InfoText_obj = Off(new GameObject("Save_Question"));
+        c.SavePicture_Text_obj = Off("Saving");
+        c.SavePicture_InfoText_obj = Off("Save_Question");
         c.Set_ShowSave_Picture_Time = 0.5f;
-        var pig = Off(Host.Prefab("Pig_Color"));
+        var pig = Host.Prefab("Pig_Color");
+        pig.SetActive(false);  // saved hidden: shown once the colouring is captured
         pig.AddComponent<BoxCollider>();
         var move = pig.AddComponent<Touch_Move_Object>();
-        move.Is_PC = true;
-        move.enabled = false;
+        (move.Is_PC, move.enabled) = (true, false);
         var img = pig.AddComponent<AR_Color_Get_Image>();
-        img.Set_Capture_Texture_Name = "1_Pig";
-        img.Change_material = s.PigMat = new Material();
+        (img.Set_Capture_Texture_Name, img.Change_material) = ("1_Pig", s.PigMat = new Material());
         img.Picture_HideObject = new[] { Child(pig, "Stand") };
         img.Color_Objl = new Collider[] { Child(pig, "Tail").AddComponent<BoxCollider>() };
         c.Color_Animal_Object = new[] { pig };
         return c;
-    }
-
-    static DM_Video_Manager DmVideo()
-    {
-        var dm = Add<DM_Video_Manager>("DM_Video");
-        dm.DM_ImageTarget = Target("DM_ImageTarget");
-        dm.DMVideo_Control = dm.gameObject.AddComponent<MPMP>();
-        dm.DM_Video_Show = Off(new GameObject("DM_Video_Show"));
-        dm.Not_NetWork_LoadVideo_Prompt = Off(new GameObject("DM_Prompt"));
-        dm.Not_NetWork_LoadVideo_PromptText = Add<Text>("DM_Prompt_Text");
-        return dm;
     }
 
     // Page 0 (home) and page 1 (P9 game) away from the origin, each card carrying a pointer for its page's button.
@@ -214,16 +185,14 @@ public class ArCardTests : SceneTest
         b.P9_Control_Hide = new[] { s.P9Controls = new GameObject("P9_Controls") };
         b.Play_Start_Home_Narration = s.Narration = Sound(new GameObject("Home_Narration"), "Home", 5);
         b.Play_Home_BackgroundMusic = s.HomeMusic = Sound(new GameObject("Home_Music"), "Music", 5);
-        b.Prompt_UI = new GameObject("AR_Prompt");
-        b.AR_Camera = cam;
-        b.TimeAnimation_Object = s.Countdown = Off(new GameObject("Countdown"));
+        (b.Prompt_UI, b.AR_Camera) = (new GameObject("AR_Prompt"), cam);
+        b.TimeAnimation_Object = s.Countdown = Off("Countdown");
         b.TimeAnimation = s.Countdown.AddComponent<Animator>();
         b.TimeAnimation.SetStateLength("Time1", 3);
-        b.TimeAnimation.Play("Time1");   // the countdown controller's entry state
+        b.TimeAnimation.Play("Time1");  // the countdown controller's entry state
         var close = Add<Current_hastily_stick_CloseButton>("Close");
-        close.Close_UI = Add<GUITexture>("Close_UI");
-        close.Close_UI.transform.position = new Vector3(0.95f, 0.95f, 0);
-        close.Close_UI.transform.localScale = new Vector3(0.05f, 0.05f, 1);
+        close.Close_UI = Add<GUITexture>("Close_UI");  // a small square at the top right
+        (close.Close_UI.transform.position, close.Close_UI.transform.localScale) = (new Vector3(0.95f, 0.95f, 0), new Vector3(0.05f, 0.05f, 1));
         close.Touch_Sound = Sound(close.gameObject, "Click");
     }
 
@@ -235,16 +204,27 @@ public class ArCardTests : SceneTest
         p.AddComponent<AR_Button_Collider>().Collider_Object = button;
     }
 
-    static GameObject Target(string name, float x = 0, float z = 0)
+    static GameObject Obj(string name, Vector3 at)
     {
         var g = new GameObject(name);
-        g.AddComponent<ImageTargetBehaviour>();
-        g.transform.position = new Vector3(x, 0, z);
+        g.transform.position = at;
         return g;
     }
 
-    static void See(GameObject target, bool seen = true) => target.GetComponent<TrackableBehaviour>().CurrentStatus =
-        seen ? TrackableBehaviour.Status.TRACKED : TrackableBehaviour.Status.NOT_FOUND;
+    static GameObject Target(string name, float x = 0, float z = 0)
+    {
+        var g = Obj(name, new Vector3(x, 0, z));
+        g.AddComponent<ImageTargetBehaviour>();
+        return g;
+    }
+
+    static Animator Anim(GameObject parent, string name) => Child(parent, name).AddComponent<Animator>();
+
+    static void See(bool seen, params GameObject[] targets)
+    {
+        foreach (var t in targets)
+            t.GetComponent<TrackableBehaviour>().CurrentStatus = seen ? TrackableBehaviour.Status.TRACKED : TrackableBehaviour.Status.NOT_FOUND;
+    }
 
     static GameObject Child(GameObject parent, string name, Vector3 at = default)
     {
@@ -254,14 +234,7 @@ public class ArCardTests : SceneTest
         return g;
     }
 
-    static GameObject At(float x, float y)
-    {
-        var g = new GameObject("Corner");
-        g.transform.position = new Vector3(x, y, 0);
-        return g;
-    }
-
-    static GameObject Off(GameObject g) { g.SetActive(false); return g; }
+    static GameObject Off(string name) { var g = new GameObject(name); g.SetActive(false); return g; }
 
     static AudioSource Sound(GameObject g, string clip, float seconds = 1)
     {
@@ -278,12 +251,11 @@ public class ArCardTests : SceneTest
 
     static void Drag(Vector3 from, Vector3 to)
     {
-        Host.MouseDown(from);
-        Host.Frame(0.1f);
-        Host.MouseMove(to);
-        Host.Frame(0.1f);
-        Host.MouseUp(to);
-        Host.Frame(0.1f);
+        foreach (Action input in new Action[] { () => Host.MouseDown(from), () => Host.MouseMove(to), () => Host.MouseUp(to) })
+        {
+            input();
+            Host.Frame(0.1f);
+        }
     }
 
     // ---- job 12: AR button ----
@@ -295,42 +267,35 @@ public class ArCardTests : SceneTest
         var listener = s.Cam.GetComponent<AudioListener>();
         Frames(1);
         Assert.Equal(CameraDevice.FocusMode.FOCUS_MODE_CONTINUOUSAUTO, CameraDevice.Instance.FocusModeSetting);
-        See(s.Page0);
-        See(s.Card0);
-        Frames(2);                                         // found: two targets at once; the pointer is off the button
+        See(true, s.Page0, s.Card0); Frames(2);  // found: two targets at once; the pointer is off the button
         Assert.Equal(2, MaxTargets);
         Assert.False(Shown("Home_Scene(Clone)"));
         s.Card0.transform.position = s.Page0.transform.position;
-        Frames(2);                                         // the card's pointer on the home button
+        Frames(2);  // the card's pointer on the home button
         var home = GameObject.Find("Home_Scene(Clone)");
         Assert.Same(s.Page0.transform, home.transform.parent);
         Assert.True(s.Narration.isPlaying && s.HomeMusic.isPlaying);
-        See(s.Page0, false);
-        Frames(1);                                         // page 0 lost: scene, narration and music go
+        See(false, s.Page0); Frames(1);  // page 0 lost: scene, narration and music go
         Assert.False(home.activeSelf || s.HomeMusic.isPlaying || s.Narration.isPlaying);
-        See(s.Page0);
-        Frames(1);
+        See(true, s.Page0); Frames(1);
         Assert.True(home.activeSelf && s.HomeMusic.isPlaying);
 
-        See(s.Page0, false);
-        See(s.Card0, false);
+        See(false, s.Page0, s.Card0);
         s.Card0.transform.position = new Vector3(100, 0, 10);
-        Click(CloseAt);                                    // close: the home scene goes, one target again
+        Click(CloseAt);  // close: the home scene goes, one target again
         Assert.True(home == null);
         Assert.Equal(1, MaxTargets);
 
-        See(s.Page1);
-        See(s.Card1);
+        See(true, s.Page1, s.Card1);
         s.Card1.transform.position = s.Page1.transform.position;
         Frames(2);
         Assert.True(s.Countdown.activeSelf);
         Frames(20);
         Assert.False(Shown("P9_Game(Clone)"));
-        Frames(15);                                        // the 3 s countdown ends: the game, with its own sound
+        Frames(15);  // the 3 s countdown ends: the game, with its own sound
         Assert.True(Shown("P9_Game(Clone)"));
         Assert.False(s.Countdown.activeSelf || listener.enabled || s.P9Controls.activeSelf);
-        See(s.Page1, false);
-        See(s.Card1, false);
+        See(false, s.Page1, s.Card1);
         Click(CloseAt);
         Assert.True(s.P9Controls.activeSelf && listener.enabled);
         Assert.False(Shown("P9_Game(Clone)"));
@@ -342,24 +307,21 @@ public class ArCardTests : SceneTest
     {
         var s = Build();
         Frames(1);
-        See(s.Page1);
-        See(s.Card1);
+        See(true, s.Page1, s.Card1);
         s.Card1.transform.position = s.Page1.transform.position;
         Frames(2);
         Assert.True(s.Countdown.activeSelf);
-        See(s.Page0);                                      // page 0 with its card on the home button meanwhile
-        See(s.Card0);
+        See(true, s.Page0, s.Card0);  // page 0 with its card on the home button meanwhile
         s.Card0.transform.position = s.Page0.transform.position;
         Frames(40);
         Assert.True(Shown("P9_Game(Clone)"));
         Assert.False(Shown("Home_Scene(Clone)") || s.HomeMusic.isPlaying || s.Narration.isPlaying);
 
-        See(s.Page1, false);
-        See(s.Card1, false);
+        See(false, s.Page1, s.Card1);
         s.Card0.transform.position = s.Card1.transform.position = new Vector3(100, 0, 10);
-        Frames(1);                                         // both pointers off their buttons
+        Frames(1);  // both pointers off their buttons
         Click(CloseAt);
-        Frames(3);                                         // pair 0 seen again, pointer away: nothing opens
+        Frames(3);  // pair 0 seen again, pointer away: nothing opens
         Assert.True(AR_Button_Control.Start_ARButton);
         Assert.False(Shown("Home_Scene(Clone)"));
         Assert.Empty(Host.Errors);
@@ -373,11 +335,10 @@ public class ArCardTests : SceneTest
         var s = Build();
         var c = s.Capture;
         Frames(1);
-        See(s.ColourPage);
-        Frames(2);                                         // the capture frame and the countdown
+        See(true, s.ColourPage); Frames(2);  // the capture frame and the countdown
         Assert.True(c.Check_Range.activeSelf && c.Timer_UI_All_Object.activeSelf);
         Assert.Equal(1, MaxTargets);
-        Frames(12);                                        // 1 s: the page is grabbed, the pig shows in those colours
+        Frames(12);  // 1 s: the page is grabbed, the pig shows in those colours
         var pig = GameObject.Find("Pig_Color(Clone)");
         Assert.Same(s.ColourPage.transform, pig.transform.parent);
         Assert.True(File.Exists(Path.Combine(Host.PersistentDataPath, "1_Pig.png")));
@@ -385,24 +346,22 @@ public class ArCardTests : SceneTest
         Assert.True(c.Picture_UI.activeSelf && s.ColourMusic.isPlaying);
         Assert.False(c.Check_Range.activeSelf || c.Timer_UI_All_Object.activeSelf);
 
-        c.Picture_Down();                                  // picture button: pose the pig before the camera
-        c.Picture_Up();
+        c.Picture_Down(); c.Picture_Up();  // picture button: pose the pig before the camera
         Assert.Same(s.PictureCenter.transform, pig.transform.parent);
         Assert.True(c.Picture_Frame.activeSelf);
-        Click(PigAt);                                      // taken as the button's press (as the issue says)
+        Click(PigAt);  // taken as the button's press (as the issue says)
         Drag(PigAt, PigAt + new Vector3(100, 0, 0));
         Assert.True(Near(new Vector3(100 / 76.8f, 0.1f, 0), pig.transform.position));
 
-        c.Picture_Down();                                  // second press: the snapshot and the save question
-        c.Picture_Up();
+        c.Picture_Down(); c.Picture_Up();  // second press: the snapshot and the save question
         Frames(1);
         Assert.True(c.SavePicture_InfoText_obj.activeSelf && c.Show_PictureUI_obj.activeSelf && c.AR_UI.activeSelf);
         Assert.Equal((1024, 768), (c.Get_Touch_Picture.texture.width, c.Get_Touch_Picture.texture.height));
         bool hadCard = Directory.Exists("/mnt/sdcard");
         var before = Directory.Exists(Album) ? Directory.GetFiles(Album) : new string[0];
         c.Yes_Save_picture();
-        Frames(1);                                         // saved into the album; the pig back on its page
-        var added = Directory.Exists(Album) ? Directory.GetFiles(Album).Except(before).ToArray() : new string[0];
+        Frames(1);  // saved into the album; the pig back on its page
+        var added = Directory.GetFiles(Album).Except(before).ToArray();
         var photo = new Texture2D(1, 1);
         bool png = added.Length == 1 && photo.LoadImage(File.ReadAllBytes(added[0]));
         foreach (string f in added) File.Delete(f);
@@ -411,7 +370,7 @@ public class ArCardTests : SceneTest
         Assert.Equal((1024, 768), (photo.width, photo.height));
         Assert.Same(s.ColourPage.transform, pig.transform.parent);
         Assert.True(Near(Vector3.zero, pig.transform.localPosition));
-        Frames(6);                                         // "saving" goes; the pig is shown on the page again
+        Frames(6);  // "saving" goes; the pig is shown on the page again
         Assert.False(c.SavePicture_Text_obj.activeSelf);
         Assert.True(pig.activeSelf && c.Picture_UI.activeSelf);
         Assert.Empty(Host.Errors);
@@ -423,29 +382,22 @@ public class ArCardTests : SceneTest
         var s = Build();
         var c = s.Capture;
         Frames(1);
-        See(s.ColourPage);
-        Frames(4);
-        See(s.ColourPage, false);
-        Frames(10);                                        // lost mid-countdown: nothing captured
+        See(true, s.ColourPage); Frames(4);
+        See(false, s.ColourPage); Frames(10);  // lost mid-countdown: nothing captured
         Assert.False(c.Check_Range.activeSelf || c.Timer_UI_All_Object.activeSelf);
         Assert.False(File.Exists(Path.Combine(Host.PersistentDataPath, "1_Pig.png")));
-        See(s.ColourPage);
-        Frames(7);                                         // found again: the countdown starts over
+        See(true, s.ColourPage); Frames(7);  // found again: the countdown starts over
         Assert.True(c.Timer_UI_All_Object.activeSelf);
         Frames(6);
         var pig = GameObject.Find("Pig_Color(Clone)");
-        See(s.ColourPage, false);
-        Frames(1);                                         // lost after the capture: pig and button hidden
+        See(false, s.ColourPage); Frames(1);  // lost after the capture: pig and button hidden
         Assert.False(pig.activeSelf || c.Picture_UI.activeSelf);
-        See(s.ColourPage);
-        Frames(1);
+        See(true, s.ColourPage); Frames(1);
         Assert.True(pig.activeSelf && c.Picture_UI.activeSelf);
-        c.Picture_Down();
-        c.Picture_Up();
-        See(s.ColourPage, false);
-        Frames(1);                                         // lost while posing: the pig stays before the camera
+        c.Picture_Down(); c.Picture_Up();
+        See(false, s.ColourPage); Frames(1);  // lost while posing: the pig stays before the camera
         Assert.True(pig.activeSelf && c.Picture_UI.activeSelf);
-        Click(CloseAt);                                    // close clears the colouring
+        Click(CloseAt);  // close clears the colouring
         Assert.True(pig == null);
         Assert.False(New_Capture_Camera.Show_AR_Color || c.Picture_UI.activeSelf || c.Picture_Frame.activeSelf);
         Assert.Empty(Host.Errors);
@@ -471,7 +423,7 @@ public class ArCardTests : SceneTest
         });
         Frames(1);
         Assert.Equal((4, 2), (duck.mainTexture.width, duck.mainTexture.height));
-        Assert.Same(monkeyDefault, monkey.mainTexture);    // never saved: the default picture
+        Assert.Same(monkeyDefault, monkey.mainTexture);  // never saved: the default picture
         Assert.Equal((3, 3), (head.texture.width, head.texture.height));
         Assert.Empty(Host.Errors);
     }
@@ -483,8 +435,7 @@ public class ArCardTests : SceneTest
     {
         var s = Build();
         Frames(1);
-        See(s.Cards[0]);
-        Frames(2);                                         // the duck drops onto its card with a sparkle
+        See(true, s.Cards[0]); Frames(2);  // the duck drops onto its card with a sparkle
         var duck = GameObject.Find("Duck_Object(Clone)");
         var st = duck.GetComponent<Duck_Status>();
         var anim = st.Duck_Animation.GetComponent<Animator>();
@@ -493,14 +444,13 @@ public class ArCardTests : SceneTest
         Assert.NotNull(s.Cards[0].transform.Find("Sparkle(Clone)"));
         Assert.Equal(2, MaxTargets);
 
-        Click(DuckAt);                                     // a tap on the duck: quack, motion, the turn/size panel
+        Click(DuckAt);  // a tap on the duck: quack, motion, the turn/size panel
         Assert.True(GameObject.Find("Quack(Clone)").GetComponent<AudioSource>().isPlaying);
         Assert.True(Is(anim, "Touch") && s.Rot.Rotation_Size_UI.activeSelf);
         Frames(11);
         Assert.True(Is(anim, "Idle") && duck.GetComponent<Collider>().enabled);
 
-        See(s.EnvCard);
-        Frames(1);                                         // the pond appears; the duck drops in to dive
+        See(true, s.EnvCard); Frames(1);  // the pond appears; the duck drops in to dive
         Assert.Equal("Pond", Scenery());
         Assert.NotNull(s.EnvCard.transform.Find("Sparkle(Clone)"));
         Assert.False(s.Rot.Rotation_Size_UI.activeSelf);
@@ -510,14 +460,12 @@ public class ArCardTests : SceneTest
         Assert.True(Is(anim, "Swim"));
         Assert.False(Near(new Vector3(2, 0, 0), duck.transform.position));
 
-        See(s.EnvCard, false);
-        Frames(1);                                         // scenery card gone: back onto its own card
+        See(false, s.EnvCard); Frames(1);  // scenery card gone: back onto its own card
         Assert.Same(s.Cards[0].transform, duck.transform.parent);
         Assert.True(Near(Vector3.zero, duck.transform.localPosition));
         Assert.Equal("Rotation_Size", duck.tag);
         Assert.False(Shown("Duck_Environment_Animation(Clone)"));
-        See(s.Cards[0], false);
-        Frames(1);
+        See(false, s.Cards[0]); Frames(1);
         Assert.False(duck.activeSelf);
         Assert.Empty(Host.Errors);
     }
@@ -527,23 +475,17 @@ public class ArCardTests : SceneTest
     {
         var s = Build();
         Frames(1);
-        See(s.Cards[3]);
-        Frames(1);
-        See(s.EnvCard);
-        Frames(1);
+        See(true, s.Cards[3]); Frames(1);
+        See(true, s.EnvCard); Frames(1);
         Assert.Equal("Sea", Scenery());
         Assert.True(Shown("Show3(Clone)"));
-        See(s.EnvCard, false);
-        See(s.Cards[3], false);
-        Frames(1);
+        See(false, s.EnvCard, s.Cards[3]); Frames(1);
         Assert.False(Shown("Show3(Clone)") || Shown("Animal3(Clone)"));
-        See(s.Cards[1]);
-        Frames(1);
-        See(s.EnvCard);
-        Frames(1);                                         // another animal: its own scenery
+        See(true, s.Cards[1]); Frames(1);
+        See(true, s.EnvCard); Frames(1);  // another animal: its own scenery
         Assert.Equal("Pond", Scenery());
         Assert.True(Shown("Show1(Clone)"));
-        Click(CloseAt);                                    // closed with both cards in view: cleared, then paired anew
+        Click(CloseAt);  // closed with both cards in view: cleared, then paired anew
         Assert.Equal("Pond", Scenery());
         Assert.True(Shown("Animal1(Clone)") && Shown("Show1(Clone)"));
         Assert.Empty(Host.Errors);
@@ -555,20 +497,17 @@ public class ArCardTests : SceneTest
         UnityEngine.Random.InitState(3);
         var s = Build();
         Frames(1);
-        See(s.Cards[Dog]);
-        Frames(2);
+        See(true, s.Cards[Dog]); Frames(2);
         var dog = GameObject.Find("Dog_Object(Clone)");
         Assert.Equal("Rotation_Size", dog.tag);
-        See(s.EnvCard);
-        Frames(1);
+        See(true, s.EnvCard); Frames(1);
         Assert.Equal("Farm", Scenery());
         Vector3 home = GameObject.Find("Sheep_Home").transform.position, show = GameObject.Find("Dog_Show_Pos").transform.position;
-        Frames(200);                                       // the dog chases each sheep; touched ones walk home
+        Frames(200);  // the dog chases each sheep; touched ones walk home
         Assert.Equal(4, Dog_Environment_Control.In_Home_number);
         for (int i = 0; i < 4; i++) Assert.True(Near(home, GameObject.Find("Sheep" + i).transform.position));
         Assert.True(Near(show, dog.transform.position));
-        See(s.EnvCard, false);
-        Frames(2);                                         // scenery card gone: the dog is back on its card
+        See(false, s.EnvCard); Frames(2);  // scenery card gone: the dog is back on its card
         Assert.Same(s.Cards[Dog].transform, dog.transform.parent);
         Assert.True(Near(Vector3.zero, dog.transform.localPosition));
         Assert.Equal("Rotation_Size", dog.tag);

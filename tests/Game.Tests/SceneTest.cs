@@ -1,4 +1,6 @@
 using System;
+using System.Net;
+using System.Net.Http;
 using UnityEngine;
 
 // The engine stand-in's state is global: tests run one at a time.
@@ -11,6 +13,8 @@ public abstract class SceneTest : IDisposable
 {
     protected SceneTest()
     {
+        // Web requests go through a proxy on this machine that nobody serves: no test leaves it.
+        HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:9");
         Host.Reset();
         Vuforia.VuforiaStandIn.Reset();
     }

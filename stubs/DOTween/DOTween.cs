@@ -7,9 +7,9 @@ using UnityEngine.UI;
 
 namespace DG.Tweening
 {
-    public enum LogBehaviour { Default, Verbose, ErrorsOnly }
+    public enum LogBehaviour { ErrorsOnly }
     public enum LoopType { Restart, Yoyo }
-    public enum Ease { Unset, Linear, OutQuad, InBack, OutBack, OutCubic }
+    public enum Ease { Linear, OutQuad, InBack, OutBack, OutCubic }
     public enum RotateMode { Fast, FastBeyond360 }
 
     public delegate void TweenCallback();
@@ -101,8 +101,6 @@ namespace DG.Tweening
 
         public float Duration(bool includeLoops = true) =>
             !includeLoops ? CycleLength() : loops < 0 ? float.PositiveInfinity : CycleLength() * loops;
-
-        public void Kill() { active = false; }
 
         internal bool TargetGone() => target is UnityEngine.Object o && o == null;
 
@@ -215,8 +213,6 @@ namespace DG.Tweening
     public static class TweenSettingsExtensions
     {
         public static T SetRelative<T>(this T t) where T : Tween { t.isRelative = true; return t; }
-        public static T SetRelative<T>(this T t, bool isRelative) where T : Tween { t.isRelative = isRelative; return t; }
-        public static T SetLoops<T>(this T t, int loops) where T : Tween { t.loops = loops == 0 ? 1 : loops; return t; }
         public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween
         { t.loops = loops == 0 ? 1 : loops; t.loopType = loopType; return t; }
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }

@@ -45,12 +45,10 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool mute, loop;
-        public float volume = 1f;
         bool playing;
         float position;
 
         public bool isPlaying => playing;
-        public float time => position;
 
         public void Play() { playing = clip != null; position = 0f; }
         public void Pause() => playing = false;

@@ -24,8 +24,6 @@ namespace UnityEngine
         public override string ToString() => name + " (" + GetType().Name + ")";
         internal Object Shallow() => (Object)MemberwiseClone();
 
-        public static Object Instantiate(Object original) => Host.Instantiate(original, null, null);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Host.Instantiate(original, position, rotation);
         public static T Instantiate<T>(T original) where T : Object => (T)Host.Instantiate(original, null, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
             (T)Host.Instantiate(original, position, rotation);
@@ -138,8 +136,6 @@ namespace UnityEngine
         internal override void SetName(string value) { if (go != null) go.name = value; else base.SetName(value); }
 
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type type) => go.GetComponent(type);
-        public Component GetComponent(string type) => go.GetComponent(type);
         public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
     }
@@ -191,7 +187,6 @@ namespace UnityEngine
     {
         public static void Log(object message) => Write(message);
         public static void LogFormat(string format, params object[] args) => Write(string.Format(format, args));
-        public static void LogWarning(object message) => Write("Warning: " + message);
         public static void LogError(object message) => Write("Error: " + message);
         static void Write(object message)
         {

@@ -3,9 +3,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Ended, Canceled }
 
-    public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32 }
+    public enum KeyCode { None = 0, Return = 13, Escape = 27 }
 
     public struct Touch
     {

@@ -147,20 +147,6 @@ namespace UnityEngine
             return q.normalized;
         }
 
-        public static Quaternion FromToRotation(Vector3 from, Vector3 to)
-        {
-            Vector3 a = from.normalized, b = to.normalized;
-            float d = Vector3.Dot(a, b);
-            if (d < -0.999999f)
-            {
-                Vector3 axis = Vector3.Cross(Vector3.right, a);
-                if (axis.sqrMagnitude < 1e-6f) axis = Vector3.Cross(Vector3.up, a);
-                return AngleAxis(180f, axis);
-            }
-            Vector3 c = Vector3.Cross(a, b);
-            return new Quaternion(c.x, c.y, c.z, 1f + d).normalized;
-        }
-
         public static Quaternion Slerp(Quaternion a, Quaternion b, float t) => SlerpUnclamped(a, b, Mathf.Clamp01(t));
 
         public static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)

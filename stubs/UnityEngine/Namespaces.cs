@@ -5,5 +5,5 @@ namespace UnityEngine.SceneManagement { }
 namespace UnityEngine.Networking { }
 namespace UnityEngine.Events { internal class EventsPlaceholder { } }
 namespace UnityEngine.Rendering { internal class RenderingPlaceholder { } }
-namespace UnityScript { internal class UnityScriptPlaceholder { } }
+namespace UnityScript { }
 namespace UnityScript.Lang { internal class LangPlaceholder { } }

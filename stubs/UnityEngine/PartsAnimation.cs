@@ -22,7 +22,6 @@ namespace UnityEngine
         Dictionary<string, float> lengths = new Dictionary<string, float>();
         Dictionary<string, bool> bools = new Dictionary<string, bool>();
         Dictionary<string, float> floats = new Dictionary<string, float>();
-        Dictionary<string, int> ints = new Dictionary<string, int>();
 
         // Host: the length in seconds of a state (any layer).
         public void SetStateLength(string state, float seconds) => lengths[state] = seconds;
@@ -65,8 +64,6 @@ namespace UnityEngine
         public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
         public void SetFloat(string name, float value) => floats[name] = value;
         public float GetFloat(string name) => floats.TryGetValue(name, out var v) ? v : 0f;
-        public void SetInteger(string name, int value) => ints[name] = value;
-        public int GetInteger(string name) => ints.TryGetValue(name, out var v) ? v : 0;
 
         void IEngineTick.EngineTick(float dt)
         {
@@ -79,16 +76,14 @@ namespace UnityEngine
         }
     }
 
-    // Legacy clips have no content: each lasts 1 s unless the host calls SetClipLength.
+    // Legacy clips have no content: each lasts 1 s.
     public class Animation : Behaviour, IEngineTick
     {
         public string defaultClip = "";   // host: the clip Play() plays
-        Dictionary<string, float> lengths = new Dictionary<string, float>();
         string current;
         float time;
 
-        public void SetClipLength(string clip, float seconds) => lengths[clip] = seconds;
-        float Length(string clip) => lengths.TryGetValue(clip, out var l) ? l : 1f;
+        float Length(string clip) => 1f;
 
         public bool Play() => Play(defaultClip);
         // A clip already playing goes on without rewinding.
@@ -105,18 +100,15 @@ namespace UnityEngine
         }
     }
 
-    // Plays from the start (as on awake) for `duration` seconds unless looping or stopped.
+    // Plays from the start (as on awake) for `duration` seconds unless looping.
     public class ParticleSystem : Component, IEngineTick
     {
         public float duration = 1f;
         public bool loop;
-        bool stopped;
         float time;
 
-        public bool isPlaying => !stopped && (loop || time < duration);
-        public void Play() { stopped = false; time = 0f; }
-        public void Stop() => stopped = true;
+        public bool isPlaying => loop || time < duration;
 
-        void IEngineTick.EngineTick(float dt) { if (!stopped) time += dt; }
+        void IEngineTick.EngineTick(float dt) { time += dt; }
     }
 }

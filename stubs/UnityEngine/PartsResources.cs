@@ -13,7 +13,6 @@ namespace UnityEngine
         internal static void Register(string path, Object asset) => assets[path] = asset;
         internal static void Clear() => assets.Clear();
 
-        public static Object Load(string path) => Load(path, typeof(Object));
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
 
         // Registered assets first, else Resources/<path>.wav (AudioClip) or .png (Texture2D); missing gives null.
@@ -53,18 +52,13 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value) => values[key] = value;
         public static void SetFloat(string key, float value) => values[key] = value;
-        public static void SetString(string key, string value) => values[key] = value;
         public static int GetInt(string key, int defaultValue = 0) => values.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
         public static float GetFloat(string key, float defaultValue = 0f) => values.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
-        public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
-        public static bool HasKey(string key) => values.ContainsKey(key);
-        public static void DeleteKey(string key) => values.Remove(key);
         public static void DeleteAll() => values.Clear();
-        public static void Save() { }
     }
 
-    public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
-    public enum FullScreenMovieScalingMode { None, AspectFit, AspectFill, Fill }
+    public enum FullScreenMovieControlMode { CancelOnInput }
+    public enum FullScreenMovieScalingMode { Fill }
 
     public static class Handheld
     {

@@ -63,7 +63,6 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Raycast(ray, out hitInfo, float.PositiveInfinity);
 
         // The nearest enabled collider of an active scene object that the ray enters.
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)

@@ -28,7 +28,6 @@ namespace UnityEngine
         public byte[] bytes { get; }
         public string error { get; }
         public bool isDone => true;
-        public string text => bytes == null ? "" : System.Text.Encoding.UTF8.GetString(bytes);
 
         public WWW(string url)
         {
@@ -48,7 +47,6 @@ namespace UnityEngine.Networking
     public class DownloadHandler
     {
         internal byte[] bytes;
-        public byte[] data => bytes;
         public string text => bytes == null ? "" : System.Text.Encoding.UTF8.GetString(bytes);
     }
 

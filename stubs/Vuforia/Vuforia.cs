@@ -23,7 +23,7 @@ namespace Vuforia
 
     public class VuforiaARController
     {
-        public enum WorldCenterMode { SPECIFIC_TARGET, FIRST_TARGET, CAMERA }
+        public enum WorldCenterMode { FIRST_TARGET, CAMERA }
 
         public static VuforiaARController Instance { get; internal set; } = new VuforiaARController();
 
@@ -48,8 +48,8 @@ namespace Vuforia
 
     public class CameraDevice
     {
-        public enum CameraDirection { CAMERA_DEFAULT, CAMERA_BACK, CAMERA_FRONT }
-        public enum FocusMode { FOCUS_MODE_NORMAL, FOCUS_MODE_TRIGGERAUTO, FOCUS_MODE_CONTINUOUSAUTO, FOCUS_MODE_INFINITY, FOCUS_MODE_MACRO }
+        public enum CameraDirection { CAMERA_DEFAULT, CAMERA_FRONT }
+        public enum FocusMode { FOCUS_MODE_NORMAL, FOCUS_MODE_CONTINUOUSAUTO }
 
         public static CameraDevice Instance { get; internal set; } = new CameraDevice();
 
@@ -68,7 +68,7 @@ namespace Vuforia
 
     public static class VuforiaUnity
     {
-        public enum VuforiaHint { HINT_MAX_SIMULTANEOUS_IMAGE_TARGETS, HINT_MAX_SIMULTANEOUS_OBJECT_TARGETS }
+        public enum VuforiaHint { HINT_MAX_SIMULTANEOUS_IMAGE_TARGETS }
 
         static readonly Dictionary<VuforiaHint, int> hints = new Dictionary<VuforiaHint, int>();
 

@@ -32,20 +32,18 @@ public class Buttoncontorl : MonoBehaviour
 	{
 		if (Input.GetMouseButtonDown(0) && musicbuttonGUI.HitTest(Input.mousePosition))
 		{
-			for (int i = 0; i < musiccontorl.Length; i++)
+			// One press toggles once: from sounding to muted, or back.
+			if (!musiccontorl[0].mute)
 			{
-				if (musiccontorl[0].mute)
-				{
-					musicbuttonGUI.texture = musicnooff[1];
-					musiccontorl[0].mute = false;
-					touchmusiccon = true;
-				}
-				else
-				{
-					musicbuttonGUI.texture = musicnooff[0];
-					musiccontorl[0].mute = true;
-					touchmusiccon = false;
-				}
+				musicbuttonGUI.texture = musicnooff[1];
+				musiccontorl[0].mute = true;
+				touchmusiccon = true;
+			}
+			else
+			{
+				musicbuttonGUI.texture = musicnooff[0];
+				musiccontorl[0].mute = false;
+				touchmusiccon = false;
 			}
 			// Slightly enlarging the button scale gives a pressed look; release restores zero
 			// scale.

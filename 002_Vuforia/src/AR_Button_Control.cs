@@ -159,6 +159,9 @@ public class AR_Button_Control : MonoBehaviour {
         Prompt_UI.SetActive(false);
         Is_Add = false;
         Is_Show_Game = false;
+        Is_Play_BackgroundMusic = false;
+        Play_Home_BackgroundMusic.Stop();
+        Play_Start_Home_Narration.Stop();
         AR_Camera.GetComponent<AudioListener>().enabled = true;
         AR_Camera.GetComponent<AR_Show_Control>().Show_ImageTarget();
         for (int i = 0; i < Get_Add_Object.Length; i++)

@@ -93,12 +93,13 @@ public class Magic_Card_Control : MonoBehaviour
 				Get_Environment[e] = Instantiate(Environment_Object[e]) as GameObject;
 			}
         }
-		// Once the scenery is built: pick it once per pairing, and pair while the environment card is tracked.
+		// Once the scenery is built: pick it for the animal that pairs when the environment card is tracked, and pair.
 		if (Is_Environment_Card_ImageTarget == true) {
-			if (Is_Show_Card_Terrain == false) {
+			bool Environment_Card_in = Environment_Card_ImageTarget.GetComponent<TrackableBehaviour>().CurrentStatus == TrackableBehaviour.Status.TRACKED;
+			if (Environment_Card_in == true && Is_Show_Card_Terrain == false) {
 				Show_Environment(Add_Animail_Object);
 			}
-			Pair(Environment_Card_ImageTarget.GetComponent<TrackableBehaviour>().CurrentStatus == TrackableBehaviour.Status.TRACKED);
+			Pair(Environment_Card_in);
 		}
 		Is_Show_Environment_object = Is_Show;
 		// Each animal is created only once until Clear_Object resets its flag.

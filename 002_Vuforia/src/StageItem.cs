@@ -8,6 +8,8 @@ public class StageItem : MonoBehaviour {
     // Use this for initialization
     void Start ()
     {
+        // The game saves its best score under this name.
+        SetScore(PlayerPrefs.GetInt(this.name));
     }
 	
 	// Update is called once per frame

@@ -16,5 +16,10 @@ public class StarBar : MonoBehaviour {
 	    // Any score is limited to 0 to 3 stars.
 	    score = Mathf.Clamp(score, 0, 3);
 		Debug.Log(score);
+		// The first score stars show, the rest hide.
+		for (int i = 0; i < transform.childCount; i++)
+		{
+		    transform.GetChild(i).gameObject.SetActive(i < score);
+		}
 	}
 }

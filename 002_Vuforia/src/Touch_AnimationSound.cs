@@ -27,9 +27,6 @@ public class Touch_AnimationSound : MonoBehaviour {
 
     void Awake() {
         ARCamera_Object                 = GameObject.Find("ARCamera");              //调出摄像头
-        // This instance gets no clip or parent, so the null check in Play_Animal_Sound_Animation
-        // never creates the configured one unless this object is destroyed.
-        Get_Add_Sound_Object            = Instantiate(Add_Sound_Object);            //创建声音
     }
 
 	void Start () {

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// On the coloured AR animal while it is posed for a picture: a press on the animal drags it in the
-/// camera's plane until release. The press on the picture button only clears Is_TouchPicture.
+/// camera's plane until release. The press on the picture button while posing only clears Is_TouchPicture.
 /// </summary>
 public class Touch_Move_Object : MonoBehaviour {
 
@@ -16,6 +16,11 @@ public class Touch_Move_Object : MonoBehaviour {
     private Vector3 Touch_Pos;      //觸控的螢幕座標
     private Vector3 Screen_Pos;     //角色的螢幕座標，z為與攝影機的距離
     private Vector3 Offset;         //按下點與角色位置的差
+
+    //按下拍照按鈕進入擺姿勢的那次按下，不佔用之後的觸控
+    void OnEnable () {
+        Is_TouchPicture = false;
+    }
 
     void Update () {
         if (Is_PC) { // is pc

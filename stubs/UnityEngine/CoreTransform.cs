@@ -93,5 +93,7 @@ namespace UnityEngine
             return t;
         }
         public Transform FindChild(string name) => Find(name);
+        public int childCount => kids.Count;
+        public Transform GetChild(int index) => kids[index];
     }
 }

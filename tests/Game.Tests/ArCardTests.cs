@@ -128,8 +128,9 @@ public class ArCardTests : SceneTest
     static void Tappable(GameObject animal, GameObject anim, string sound)
     {
         var t = animal.AddComponent<Touch_AnimationSound>();
-        (t.Animal_Animation, t.Animal_Move_Animation, t.Add_Sound_Object) = (anim, Anim(animal, "Move").gameObject, Host.Prefab(sound));
-        (t.Self_Sound, t.Play_Animation, t.Play_Initial_Animation) = (Sound(t.Add_Sound_Object, sound).clip, "Touch", "Idle");
+        (t.Animal_Animation, t.Animal_Move_Animation, t.Add_Sound_Object) = (anim, Anim(animal, "Move").gameObject, Host.Prefab("Animal_Sound"));
+        t.Add_Sound_Object.AddComponent<AudioSource>();  // a plain player: the tap gives it the animal's sound
+        (t.Self_Sound, t.Play_Animation, t.Play_Initial_Animation) = (AudioClip.Create(sound, 44100, 1, 44100, false), "Touch", "Idle");
     }
 
     // The colouring page: capture quad with its render camera, timer, picture UI, and the pig saved hidden.
@@ -280,10 +281,16 @@ public class ArCardTests : SceneTest
         See(true, s.Page0); Frames(1);
         Assert.True(home.activeSelf && s.HomeMusic.isPlaying);
 
+        s.Card0.transform.position = new Vector3(100, 0, 10);
+        Click(CloseAt);  // close with page 0 in view: the home scene, narration and music go
+        Assert.True(home == null);
+        Assert.False(s.HomeMusic.isPlaying || s.Narration.isPlaying);
+        s.Card0.transform.position = s.Page0.transform.position;
+        Frames(2);  // opened again: the music with it
+        Assert.True(Shown("Home_Scene(Clone)") && s.HomeMusic.isPlaying);
         See(false, s.Page0, s.Card0);
         s.Card0.transform.position = new Vector3(100, 0, 10);
-        Click(CloseAt);  // close: the home scene goes, one target again
-        Assert.True(home == null);
+        Click(CloseAt);  // one target again
         Assert.Equal(1, MaxTargets);
 
         See(true, s.Page1, s.Card1);
@@ -349,11 +356,13 @@ public class ArCardTests : SceneTest
         c.Picture_Down(); c.Picture_Up();  // picture button: pose the pig before the camera
         Assert.Same(s.PictureCenter.transform, pig.transform.parent);
         Assert.True(c.Picture_Frame.activeSelf);
-        Click(PigAt);  // taken as the button's press (as the issue says)
-        Drag(PigAt, PigAt + new Vector3(100, 0, 0));
+        Drag(PigAt, PigAt + new Vector3(100, 0, 0));  // the first drag moves it
         Assert.True(Near(new Vector3(100 / 76.8f, 0.1f, 0), pig.transform.position));
 
-        c.Picture_Down(); c.Picture_Up();  // second press: the snapshot and the save question
+        c.Picture_Down();  // second press: it does not move the pig; the snapshot and the save question
+        Drag(PigAt + new Vector3(100, 0, 0), PigAt);
+        Assert.True(Near(new Vector3(100 / 76.8f, 0.1f, 0), pig.transform.position));
+        c.Picture_Up();
         Frames(1);
         Assert.True(c.SavePicture_InfoText_obj.activeSelf && c.Show_PictureUI_obj.activeSelf && c.AR_UI.activeSelf);
         Assert.Equal((1024, 768), (c.Get_Touch_Picture.texture.width, c.Get_Touch_Picture.texture.height));
@@ -445,7 +454,8 @@ public class ArCardTests : SceneTest
         Assert.Equal(2, MaxTargets);
 
         Click(DuckAt);  // a tap on the duck: quack, motion, the turn/size panel
-        Assert.True(GameObject.Find("Quack(Clone)").GetComponent<AudioSource>().isPlaying);
+        var quack = s.Cam.transform.Find("Animal_Sound(Clone)").GetComponent<AudioSource>();
+        Assert.True(quack.isPlaying && quack.clip.name == "Quack");
         Assert.True(Is(anim, "Touch") && s.Rot.Rotation_Size_UI.activeSelf);
         Frames(11);
         Assert.True(Is(anim, "Idle") && duck.GetComponent<Collider>().enabled);
@@ -475,19 +485,19 @@ public class ArCardTests : SceneTest
     {
         var s = Build();
         Frames(1);
-        See(true, s.Cards[3]); Frames(1);
-        See(true, s.EnvCard); Frames(1);
-        Assert.Equal("Sea", Scenery());
-        Assert.True(Shown("Show3(Clone)"));
-        See(false, s.EnvCard, s.Cards[3]); Frames(1);
-        Assert.False(Shown("Show3(Clone)") || Shown("Animal3(Clone)"));
         See(true, s.Cards[1]); Frames(1);
-        See(true, s.EnvCard); Frames(1);  // another animal: its own scenery
+        See(true, s.EnvCard); Frames(1);
         Assert.Equal("Pond", Scenery());
         Assert.True(Shown("Show1(Clone)"));
+        See(false, s.EnvCard, s.Cards[1]); Frames(2);
+        Assert.False(Shown("Show1(Clone)") || Shown("Animal1(Clone)"));
+        See(true, s.Cards[3]); Frames(1);
+        See(true, s.EnvCard); Frames(1);  // another animal: its own scenery
+        Assert.Equal("Sea", Scenery());
+        Assert.True(Shown("Show3(Clone)"));
         Click(CloseAt);  // closed with both cards in view: cleared, then paired anew
-        Assert.Equal("Pond", Scenery());
-        Assert.True(Shown("Animal1(Clone)") && Shown("Show1(Clone)"));
+        Assert.Equal("Sea", Scenery());
+        Assert.True(Shown("Animal3(Clone)") && Shown("Show3(Clone)"));
         Assert.Empty(Host.Errors);
     }
 

@@ -215,7 +215,13 @@ public class BookMenuTests : SceneTest
         StageItem item = null;
         Scrollbar preBar = null;
         Text progress = null;
-        Host.Scene("GameMenu", () => item = Add<StageItem>("SoundMatchGame"));   // its name is the scene it opens
+        Host.Scene("GameMenu", () =>
+        {
+            item = Add<StageItem>("SoundMatchGame");   // its name is the scene it opens
+            item.panel = Add<StarBar>("StarBar").gameObject;
+            for (int i = 0; i < 3; i++) new GameObject("Star" + i).transform.SetParent(item.panel.transform);
+        });
+        bool[] Stars() => Enumerable.Range(0, 3).Select(i => item.panel.transform.GetChild(i).gameObject.activeSelf).ToArray();
         Host.Scene("PreloadScene", () =>
         {
             var p = Add<Preloader>("Preloader");
@@ -225,6 +231,11 @@ public class BookMenuTests : SceneTest
         Target("SoundMatchGame");
         SceneManager.LoadScene("GameMenu");
         Frames(2);
+        Assert.Equal(new[] { false, false, false }, Stars());  // no score saved yet
+        PlayerPrefs.SetInt(Game.SoundMatchGame.NAME, 2);
+        SceneManager.LoadScene("GameMenu");
+        Frames(2);
+        Assert.Equal(new[] { true, true, false }, Stars());
 
         item.OnClick();
         Frames(1);

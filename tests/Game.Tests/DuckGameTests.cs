@@ -114,7 +114,7 @@ public class DuckGameTests : SceneTest
             dc.MoveObj = d.duck;
             dc.spawnpoint = new[] { spawn, spawn, spawn, spawn };
             dc.Touch_Sound = touch;
-            d.all = d.music.Concat(new[] { touch }).ToArray();
+            d.all = d.music.Concat(new[] { touch, Sound("Splash", r) }).ToArray();  // an odd count of sources
             if (buttons)
             {
                 var bc = Add<Buttoncontorl>("Buttons");

@@ -382,6 +382,9 @@ public class CarGameSystem : MonoBehaviour
 		thisPositionNumber = 0;
 		CardsNumbers = 0;
 		Countdown_GameTimes = GameTimes;
+		// The shown time starts full, since the preview writes it before any countdown frame.
+		displaySecondst = (int)GameTimes % 60;
+		displayMinutest = (int)GameTimes / 60;
 		NoTurndelTimes = .3f;
 		DelTimes = 0;
 		anims1 = null;

@@ -129,6 +129,7 @@ public class DuckContorl : MonoBehaviour
 	public void Start()
 	{
 		giddyRight = false;
+		dieisRight = false;
 		gomove = false;
 		startduckposition = MoveObj.transform.position;
 		passgood = false;
@@ -450,7 +451,7 @@ public class DuckContorl : MonoBehaviour
 				}
 			}
 		}
-		else if ((other.GetComponent<Collider>().transform.tag == "Fish" && Fishcontorl.fishtouchduck) || (other.GetComponent<Collider>().transform.tag == "Fish1" && Fishcontorl1.fishtouchduck1))
+		else if (((other.GetComponent<Collider>().transform.tag == "Fish" && Fishcontorl.fishtouchduck) || (other.GetComponent<Collider>().transform.tag == "Fish1" && Fishcontorl1.fishtouchduck1)) && !dieisRight)
 		{
 			if (ducklife > 0)
 			{

@@ -56,7 +56,6 @@ public class DuckGameTests : SceneTest
     // The duck game as AR_Button_Control's Instantiate names it, with its effects as prefabs.
     static Duck BuildDuck(bool buttons)
     {
-        DuckContorl.dieisRight = false;
         Fishcontorl1.fishtouchduck1 = false;
         Buttoncontorl.touchmusiccon = false;
         var d = new Duck();
@@ -221,7 +220,21 @@ public class DuckGameTests : SceneTest
         Assert.Same(d.lost, d.heads[3].texture);
         Assert.Same(d.alive, d.heads[2].texture);
         Assert.False(d.bad.enabled);
+
+        // The fish swims onto the duck while it is still dead: no further life.
+        d.fish.transform.position = Home;
+        Frames(2);
+        Assert.True(DuckContorl.dieisRight);
+        Assert.Same(d.alive, d.heads[2].texture);
+        Assert.Single(Object.FindObjectsOfType(typeof(DieContorl)));
         Assert.Empty(Host.Errors);
+
+        // The scene is left mid-death and loaded again: the duck moves.
+        Host.Reset();
+        d = BuildDuck(false);
+        d.sp.startplay();
+        Drag(Home, new Vector3(300, 350, 0));
+        Assert.True(Near(new Vector3(300, 350, 0), d.duck.transform.position));
     }
 
     [Fact]

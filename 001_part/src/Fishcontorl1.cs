@@ -7,12 +7,13 @@ public class Fishcontorl1 : MonoBehaviour
 	public Animation caveat;
 
 	/// <summary>
-	/// Not reset in Start, so its value carries over from any earlier scene.
+	/// Static so DuckContorl can read it; reset in Start so no earlier scene's bite carries over.
 	/// </summary>
 	public static bool fishtouchduck1;
 
 	public void Start()
 	{
+		fishtouchduck1 = false;
 	}
 
 	public void Update()

@@ -49,6 +49,7 @@ public class Fish_Status : MonoBehaviour {
         Is_Play_Environment_Animation = false;
         Can_Kiss = false;
         Is_Swim = false;
+        End_Play = false;
     }
 	// Update is called once per frame
 	void Update () {

@@ -481,6 +481,44 @@ public class ArCardTests : SceneTest
     }
 
     [Fact]
+    public void ArCard_MagicCard_FishSwimsAndKissesInTheSea_AgainWhenItsCardComesBack()
+    {
+        var s = Build();
+        var m = s.Cam.GetComponent<AR_Show_Control>().Magic_Card_Control_CS;
+        s.Cards[3].name = "Card_Fish_ImageTarget";  // card 3 pairs with the sea
+        var fish = m.Animail_Object[3] = Host.Prefab("Fish_Object");
+        fish.AddComponent<BoxCollider>();
+        var f = fish.AddComponent<Fish_Status>();
+        f.Show_Down_Animation = Anim(fish, "Show_Down");
+        f.Fish_Animation = Anim(fish, "Fish_Animation").gameObject;
+        (f.Fish_Move_pos, f.Fish_Kiss_Move_pos) = (new GameObject[2], new GameObject[2]);
+        (f.Swim_Move_Speed, f.Rotate_line, f.dis, f.ParticleObject) = (0.2f, 1, 0.3f, Host.Prefab("Sparkle"));
+        Tappable(fish, f.Fish_Animation, "Blub");
+        var sea = m.Animal_Environment_Object[3];
+        Child(sea, "Fish_Animation_pos");
+        Child(sea, "Fish_Kiss_Object", new Vector3(0, 0, 1));
+        Anim(sea, "Fish_Control");
+        for (int i = 0; i < 2; i++)
+        {
+            Child(sea, "Fish_Move_Pos" + i, new Vector3(0, 0, 1 + i));
+            Child(sea, "Fish_Kiss_Move_Pos" + i, new Vector3(0, 0, 2 + i));
+        }
+        Frames(1);
+        See(true, s.Cards[3]); Frames(2);
+        fish = GameObject.Find("Fish_Object(Clone)");
+        var anim = fish.GetComponent<Fish_Status>().Fish_Animation.GetComponent<Animator>();
+        See(true, s.EnvCard); Frames(30);  // drops in, both fish swim their paths, then kiss
+        Assert.Equal("Sea", Scenery());
+        Assert.True(Is(anim, "Kiss"));
+        See(false, s.Cards[3]); Frames(1);
+        See(true, s.Cards[3]); Frames(30);  // its card back: the show plays again, kiss and all
+        Assert.True(Is(anim, "Kiss"));
+        See(false, s.EnvCard); Frames(1);
+        Assert.Same(s.Cards[3].transform, fish.transform.parent);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
     public void ArCard_MagicCard_SceneryFollowsTheLastAnimal_AndCloseStartsAFreshPairing()
     {
         var s = Build();

@@ -86,7 +86,7 @@ public class Fun_P5: MonoBehaviour {
                         if (Sheep_Angre_Time > 0) {
                             Sheep_Angre_Time -= Time.deltaTime;
                         }
-                        else if (Duck_Anim.GetCurrentAnimatorStateInfo(0).nameHash != Animator.StringToHash("Base Layer.angry")) {
+                        else if (Sheep_Anim.GetCurrentAnimatorStateInfo(0).nameHash != Animator.StringToHash("Base Layer.angry")) {
 
                             Sheep_Anim.Play("angry", -1, 0f);
                             sheep_Event = false;

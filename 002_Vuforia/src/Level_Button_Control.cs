@@ -57,6 +57,8 @@ public class Level_Button_Control : MonoBehaviour
 		Application.OpenURL(Shopping_Button_Android);
 		#elif UNITY_IOS
 		Application.OpenURL(Shopping_Button_IOS);
+		#else
+		Application.OpenURL(Shopping_Button_PC);
 		#endif
 	}
 }

@@ -49,15 +49,14 @@ public class StartMenuController : MonoBehaviour {
                 float width = tex.width;
                 float height = tex.height;
 
-                // The ratio is always the long side over the short side, at least 1. For example,
-                // 1080×1920 gives 1.78.
+                // The fitter takes width over height. For example, 1080×1920 gives 0.56.
                 if (tex.width > tex.height)
                 {
                     ratio = width / height;
                 }
                 else if (tex.width < tex.height)
                 {
-                    ratio = height / width;
+                    ratio = width / height;
                 }
                 else
                 {

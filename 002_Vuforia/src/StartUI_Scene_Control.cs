@@ -59,7 +59,8 @@ public class StartUI_Scene_Control : MonoBehaviour
             }
         }
 
-        if (Is_In && !look)
+        // The load operation exists only once the coroutine has run a frame; the tap waits for it.
+        if (Is_In && !look && asyn != null)
         {
             asyn.allowSceneActivation = true;
             // Makes sure activation is requested only once.

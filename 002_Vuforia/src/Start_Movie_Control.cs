@@ -59,6 +59,8 @@ public class Start_Movie_Control : MonoBehaviour
         }
         else
         {
+            // No tap this frame unless one finger begins below, also with two fingers or none.
+            Is_Touch = false;
             for (int i = 0; i < Input.touchCount; i++)
             {
                 // Only single-finger touches count as taps.

@@ -125,6 +125,10 @@ public class BookMenuTests : SceneTest
         Host.Touch(TouchPhase.Began, new Vector2(100, 100));
         Frames(1, 0.5f);
         Assert.Equal("Intro.mp4", video.loadedPath);
+        Host.Touch(TouchPhase.Moved, new Vector2(100, 100));   // a second finger right after the tap
+        Host.Touch(TouchPhase.Began, new Vector2(300, 100));
+        Frames(1, 0.5f);
+        Assert.True(video.IsPlaying());               // not loaded again
         Host.Touch(TouchPhase.Began, new Vector2(100, 100));
         Frames(1, 0.5f);
         Assert.Equal("Loading", Active);
@@ -149,7 +153,7 @@ public class BookMenuTests : SceneTest
         var raw = picture.GetComponent<RawImage>();
         Assert.True(picture.activeSelf);
         Assert.Equal(100, raw.texture.height);
-        Assert.Equal(100f / 60f, picture.GetComponent<AspectRatioFitter>().aspectRatio, 3);
+        Assert.Equal(60f / 100f, picture.GetComponent<AspectRatioFitter>().aspectRatio, 3);
         Assert.Equal(0f, capture.color.a);
 
         menu.Shopping_Button();

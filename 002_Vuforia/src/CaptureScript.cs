@@ -80,6 +80,8 @@ public class CaptureScript : MonoBehaviour
     IEnumerator ApplyTexture()
     {
         yield return new WaitForEndOfFrame();
+        // Frees the previous capture before taking the next.
+        Destroy(texture);
         texture = new Texture2D(Screen.width, Screen.height, TextureFormat.ARGB32, false);
         texture.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
         texture.Apply();

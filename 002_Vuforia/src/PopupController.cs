@@ -46,8 +46,7 @@ public class PopupController : MonoBehaviour
 
     private void SetScreenshot()
     {
-        // Ratio is long side over short side, so it is at least 1: both 1920x1080 and 1080x1920
-        // give 1.78.
+        // Ratio is width over height, as the fitters take it: 1920x1080 gives 1.78, 1080x1920 0.56.
         float ratio = 0f;
         Texture2D screenshot = this.screenshot.GetScreenshot();
         // With no screenshot, the image stays empty and the fitters keep their old ratio.
@@ -60,7 +59,7 @@ public class PopupController : MonoBehaviour
                 ratio = width/height;
             } else if (screenshot.width < screenshot.height)
             {
-                ratio = height/width;
+                ratio = width/height;
             } else
             {
                 ratio = 1f;
@@ -103,6 +102,8 @@ public class PopupController : MonoBehaviour
     private void TweenEnd()
     {
         gameObject.SetActive(false);
+        // The loaded screenshot is no longer shown, so free it.
+        Destroy(image.texture);
         ResetView();
         // Brings the interface back once the popup is gone.
         screenshot.ShowUI();

@@ -34,6 +34,8 @@ public class Screenshot : MonoBehaviour {
 		texture.Apply();
 		
 		SaveTextureToFile(texture);
+		// Only the file is used from here on; the popup loads it again.
+		Destroy(texture);
 		
 		popup.Open();
 

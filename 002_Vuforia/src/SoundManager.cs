@@ -37,10 +37,11 @@ public class SoundManager : SingletonObject<SoundManager>
     public void PlaySingle(AudioClip clip, System.Action callback)
     {
         PlaySingle(clip);
-        // Replaces any earlier callback; the wait still uses the full clip length even if the clip
-        // was already playing.
+        // Replaces any earlier callback and stops its wait; the wait still uses the full clip length
+        // even if the clip was already playing.
         mCallback = callback;
-        StartCoroutine(CheckSoundComplete(clip.length));
+        StopCoroutine("CheckSoundComplete");
+        StartCoroutine("CheckSoundComplete", clip.length);
     }
 
     IEnumerator CheckSoundComplete(float time)

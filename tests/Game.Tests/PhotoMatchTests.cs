@@ -95,7 +95,7 @@ public class PhotoMatchTests : SceneTest
         Assert.Equal(1f, popupGo.transform.localScale.x, 3);
         Assert.Equal(0.7f, overlay.color.a, 3);
         Assert.Equal(320, picture.texture.width);
-        Assert.Equal(1.5f, frame.GetComponent<AspectRatioFitter>().aspectRatio, 3);
+        Assert.Equal(320f / 480, frame.GetComponent<AspectRatioFitter>().aspectRatio, 3); // width over height
 
         // Close: the popup shrinks away and the UI comes back.
         popup.Close();
@@ -240,12 +240,16 @@ public class PhotoMatchTests : SceneTest
 
         // The right card beside the frame shows nothing; laid in it, its model shows. Submit: tick,
         // sounds, then the next button.
+        cards[first].name = first; // its image target named by the card id, as IsCorrect's check takes it
         Lay(first, false);
         Run(2);
         Assert.False(Model(first).activeSelf);
+        var firstCard = cards[first].GetComponentInChildren<CardController>();
+        Assert.False(firstCard.IsCorrect); // in no frame, so not correct
         Lay(first, true);
         Run(2);
         Assert.True(Model(first).activeSelf);
+        Assert.True(firstCard.IsCorrect);
         heard.Clear();
         Press(submit, game.OnSubmitButtonClicked);
         Run(4);
@@ -289,6 +293,17 @@ public class PhotoMatchTests : SceneTest
         Run(1);
         Assert.Equal("Loading", Active);
         Assert.Equal("CardPlay_GameMenu", Loading_Control.GO_Scene_Number);
+
+        // A second sound with a callback while the first one's wait runs: its callback runs once, at its end.
+        int calls = 0;
+        var sounds = SingletonObject<SoundManager>.Instance;
+        sounds.PlaySingle(AudioClip.Create("a", 8820, 1, 44100, false), () => { });
+        Run(1);
+        sounds.PlaySingle(AudioClip.Create("b", 8820, 1, 44100, false), () => calls++);
+        Run(1);
+        Assert.Equal(0, calls);
+        Run(3);
+        Assert.Equal(1, calls);
         Assert.Empty(Host.Errors);
     }
 

@@ -70,7 +70,7 @@ namespace Game
                     } else
                     {
                         card.Frame = null;
-                        card.IsCorrect = frame.CheckCard(pair.Key);
+                        card.IsCorrect = false;
                     }
                 }
 

@@ -207,8 +207,8 @@ public class AR_Touch_P3_Animation : MonoBehaviour {
 
 
 	/// <summary>
-	/// Runs each time the page object is activated: the duck walks in, the hen waves, and the hen
-	/// move counters start over.
+	/// Runs each time the page object is activated: the duck walks in, the hen waves and then shakes
+	/// its head, and the hen moves start over.
 	/// </summary>
 	void OnEnable(){ // 切換的時候就會開啟
 
@@ -237,6 +237,8 @@ public class AR_Touch_P3_Animation : MonoBehaviour {
 			}
 			
 			big_hen_move_int = 0; //設定 播放 第幾次
+			Touch_Hen_Loop = false; // 換頁時中斷的雞也從頭開始
+			Is_End_Waving_wings = false; // 揮動翅膀後再搖頭
 
 	}
 

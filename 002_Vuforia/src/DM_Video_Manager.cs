@@ -27,7 +27,7 @@ public class DM_Video_Manager : MonoBehaviour
         // keeps its Inspector value.
         UnityWebRequest getyoutubeurl = UnityWebRequest.Get("http://files.example/user/shared/AR童書Youtube網址轉換/youtube_urlmp4.txt");
         yield return getyoutubeurl.Send();
-        DMVideo_Path = getyoutubeurl.downloadHandler.text;
+        if (!getyoutubeurl.isError) DMVideo_Path = getyoutubeurl.downloadHandler.text; // 失敗時保留 Inspector 網址
     }
 
     void Update()
@@ -52,7 +52,8 @@ public class DM_Video_Manager : MonoBehaviour
     {
         yield return null;
         UnityWebRequest checkurl = UnityWebRequest.Get(DMVideo_Path);
-        checkurl.Send();
+        yield return checkurl.Send(); // isError is known only once the request is done
+        if (!Is_Show) yield break; // Clear_DMInfo 在等待中關掉了
         // The prompt is shown in both branches; Update hides it once playback starts.
         Not_NetWork_LoadVideo_Prompt.SetActive(true);
         if (checkurl.isError)

@@ -75,11 +75,11 @@ public class Gyro_Control : MonoBehaviour {
 		} else {
 			for (int i = 0; i < Input.touchCount; i++) {
 				// The ray is only updated for a single finger, so with two or more fingers the
-				// previous ray is reused.
+				// previous ray is reused; a drag begins only under a single finger.
 				if (Input.touchCount < 2) {
 					ray = Camera.main.ScreenPointToRay (Input.GetTouch (i).position);
 				}
-				if (Input.GetTouch (i).phase == TouchPhase.Began) {
+				if (Input.touchCount < 2 && Input.GetTouch (i).phase == TouchPhase.Began) {
 					RaycastHit hit;
 					if (Physics.Raycast (ray, out hit, 100000) && hit.transform.gameObject == TouchObject) {
 						Touch_Sound.Play ();
@@ -153,7 +153,7 @@ public class Gyro_Control : MonoBehaviour {
 				}
 			}
 		}
-		if (dit < 0) {
+		if (dit <= 300) { // 衰減到不足起轉距離就停
 			Can_Rot = false;
 		}
 	}

@@ -55,7 +55,7 @@ public class P12_Touch_Control : MonoBehaviour {
 						ray = Camera.main.ScreenPointToRay (Input.GetTouch (i).position);
 						
 					}
-					if (Input.GetTouch (i).phase == TouchPhase.Began) { //touch phase
+					if (Input.touchCount < 2 && Input.GetTouch (i).phase == TouchPhase.Began) { //touch phase, 射線只跟單指
 						Is_Touch = true;
 						
 					} else {

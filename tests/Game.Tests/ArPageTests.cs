@@ -193,13 +193,14 @@ public class ArPageTests : SceneTest
         New_Capture_Camera.Picture_End = false;
         GameObject hen = null, duck = null;
         AudioSource help = null;
+        AR_Touch_P3_Animation page = null;
         Host.Build(() =>
         {
             MakeCamera();
             Sound("Touch_Sound");
             Sound("Animal_Music_Control");
             help = Sound("AR_Color_Help", 2f);
-            var page = Add<AR_Touch_P3_Animation>("P3_Page");
+            page = Add<AR_Touch_P3_Animation>("P3_Page");
             page.Big_Hen = hen = Model("Big_Hen", -2, 0, true, page.transform);
             page.P3_Duck = duck = Model("P3_Duck", 2, 0, true, page.transform);
             page.Animal_Music = new[] { Clip("Cluck") };
@@ -228,6 +229,16 @@ public class ArPageTests : SceneTest
         Assert.True(guided);
         Assert.Equal("Walk Duck_Move_Back New State Walk Duck_Move Frustrated", duckRec.ToString());
         Assert.Equal("Waving_wings Shack_Head", henRec.ToString());
+
+        // the page is switched away mid-walk and shown again: the hen waves, shakes its head, takes taps
+        Tap(hen);
+        Frames(3);
+        page.gameObject.SetActive(false);
+        henRec = new Rec(hen, "Waving_wings", "Shack_Head", "Walk");
+        page.gameObject.SetActive(true);
+        Run(12, henRec);
+        Tap(hen, henRec);
+        Assert.Equal("Waving_wings Shack_Head Walk", henRec.ToString());
         Assert.Empty(Host.Errors);
     }
 
@@ -397,8 +408,15 @@ public class ArPageTests : SceneTest
         for (int i = 0; i < 4; i++) Step();
         NearAngle(156.31f, Z());
 
-        // a short drag (50 px) stops the spin; the gyroscope takes over from there without a jump
+        // one step more leaves 253 px (600 x 0.75³), not over 300: the spin ends and the gyroscope leads
+        for (int i = 0; i < 4; i++) Step();
         float z = Z();
+        Step(gyro: 140);
+        NearAngle(z + 10, Z());
+        Step(gyro: 130);
+
+        // a short drag (50 px) does not spin; the gyroscope takes over from there without a jump
+        z = Z();
         Step(phase: TouchPhase.Began, x: 812, y: 484);
         Step(phase: TouchPhase.Ended, x: 862, y: 484);
         for (int i = 0; i < 4; i++) Step();
@@ -520,7 +538,7 @@ public class ArPageTests : SceneTest
         lock (web.Requests) Assert.Contains(web.Requests, r => r.StartsWith("GET http://files.example/") && r.Contains("youtube_urlmp4.txt"));
 
         d.Target.CurrentStatus = TrackableBehaviour.Status.TRACKED;
-        Frames(2);
+        FramesUntil(() => d.Prompt.activeSelf); // the address is checked first
         Assert.True(d.Prompt.activeSelf && DM_Video_Manager.DM_Show);
         Assert.Equal("影片載入中......", d.PromptText.text);
         Assert.True(d.Show.activeSelf);
@@ -532,6 +550,12 @@ public class ArPageTests : SceneTest
 
         d.Mgr.Clear_DMInfo();
         Assert.False(d.Player.IsPlaying() || d.Show.activeSelf || DM_Video_Manager.DM_Show);
+
+        // the network goes down; still tracked, the check fails and says so
+        web.Dispose();
+        FramesUntil(() => d.Prompt.activeSelf);
+        Assert.Equal("網路尚未連線", d.PromptText.text);
+        Assert.False(d.Show.activeSelf);
         Assert.Empty(Host.Errors);
     }
 
@@ -540,7 +564,7 @@ public class ArPageTests : SceneTest
     {
         using var web = new LocalWeb(null);
         Dm d = BuildDm();
-        FramesUntil(() => d.Mgr.DMVideo_Path == ""); // the address could not be fetched
+        Frames(2); // the address cannot be fetched: the Inspector's stays, and is no web address
 
         // an open colouring page keeps the DM view shut
         New_Capture_Camera.Show_AR_Color = true;
@@ -556,7 +580,7 @@ public class ArPageTests : SceneTest
 
         d.Mgr.Clear_DMInfo();
         Assert.False(d.Prompt.activeSelf || DM_Video_Manager.DM_Show);
-        Frames(2); // still tracked: it tries again
+        Frames(3); // still tracked: it tries again (and waits for the check)
         Assert.True(d.Prompt.activeSelf && DM_Video_Manager.DM_Show);
         Assert.Empty(Host.Errors);
     }

@@ -88,6 +88,7 @@ public class Cow_Status : MonoBehaviour
             {
                 Is_Show_Environment_Card = false;
                 Can_Play_Driking = false;
+                Is_Walk = false;
                 GetComponent<Collider>().enabled = false;
                 GetComponent<Touch_AnimationSound>().Is_Touch_Animation = false;
                 GetComponent<Touch_AnimationSound>().Play_Animal_Animation_End();
@@ -104,8 +105,7 @@ public class Cow_Status : MonoBehaviour
                 // drinking point is reached.
                 if (Show_Down_Animation.GetCurrentAnimatorStateInfo(0).normalizedTime > 1 && Can_Play_Driking == false)
                 {
-                    // Is_Walk stops Walk from restarting each frame; since it is never reset on a
-                    // new scenery visit, a second visit moves the cow without replaying Walk.
+                    // Is_Walk stops Walk from restarting each frame; each scenery visit clears it.
                     if (!Is_Walk)
                     {
                         Is_Walk = true;

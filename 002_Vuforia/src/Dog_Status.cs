@@ -218,9 +218,9 @@ public class Dog_Status : MonoBehaviour
         if (Is_end == true && Is_Get_Random_Start_Status == false)
         {
             Is_Get_Random_Start_Status = true;
-            // Index 1 is always played, while the check below uses Random_Start_Status, which is
-            // never assigned and so stays 0; the array needs at least two entries.
-            Dog_ani.GetComponent<Animator>().Play(Dog_Start_Status[1], -1, 0);
+            // A random idle is played; the check below waits for that one to end.
+            Random_Start_Status = Random.Range(0, Dog_Start_Status.Length);
+            Dog_ani.GetComponent<Animator>().Play(Dog_Start_Status[Random_Start_Status], -1, 0);
         }
         if (Dog_ani.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(Dog_Start_Status[Random_Start_Status]))
         {

@@ -13,8 +13,7 @@ public class LookAtCamera : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// The object looks at the camera position mirrored through itself, so its forward axis
-		// points away from the camera. It mixes a local position with a world one, which matches
-		// only when the parent is at the origin.
-		gameObject.transform.LookAt (2 * gameObject.transform.localPosition - MainCameraPosition.transform.position);
+		// points away from the camera.
+		gameObject.transform.LookAt (2 * gameObject.transform.position - MainCameraPosition.transform.position);
 	}
 }

@@ -38,13 +38,14 @@ public class Magic_Card_Control : MonoBehaviour
 
 
 	private void Start() {
-		// These arrays are sized in Start, after OnEnable, so they keep earlier instances across a
-		// disable and enable.
+		// These arrays are sized in Start, after the first OnEnable, and keep the instances for Clear_Object.
 		Get_Environment = new GameObject[Environment_Object.Length];
 		Get_Animail = new GameObject[Animail_Object.Length];
 	}
 
     private void OnEnable() {
+		// Enabled again: the animals and scenery made before go with the flags reset below.
+		if (Get_Animail != null) Clear_Object();
 		Is_Animail_Card_ImageTarget = new bool[Animail_Card_ImageTarget.Length];
         Show_Environment_Card = false;
         Prompt_UI.SetActive(false);

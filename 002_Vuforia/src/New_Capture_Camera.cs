@@ -348,14 +348,13 @@ public class New_Capture_Camera : MonoBehaviour {
 					Get_Image.height),
 				0, 0);
 			Get_Image.Apply ();
-		}
 
 			// The file name comes from Set_Capture_Texture_Name using the tracked index, so that
 			// array must line up one-to-one with ImageTarget.
 			File.WriteAllBytes (Application.persistentDataPath + "/" + Set_Capture_Texture_Name [ImageTarget_array] + ".png", Get_Image.EncodeToPNG ());
 
 			Resources.UnloadUnusedAssets ();
-	
+		}
 	}
 	//重新抓取物件，防止物件不見和相機不正常使用
 	public void Button_Clean (){
@@ -487,10 +486,10 @@ public class New_Capture_Camera : MonoBehaviour {
 	//這是儲存AR顏色物件圖片的特殊方式
 	IEnumerator Save_AR_Color_Picture () {
 		yield return new WaitForEndOfFrame ();
-		// Because the name is built from seconds, minutes, 12-hour hour, day, month and year, two
-		// saves within the same second overwrite each other; for example, 5 s, 7 min, 3 h on 9 Jan
-		// 2024 gives "05-07-03-09-01-24".
-		string date = System.DateTime.Now.ToString ("ss-mm-hh-dd-MM-yy");
+		// The name is built from seconds, minutes, 24-hour hour, day, month, year and milliseconds,
+		// so no two saves share it; for example, 5 s, 7 min, 15 h on 9 Jan 2024 gives
+		// "05-07-15-09-01-24-123".
+		string date = System.DateTime.Now.ToString ("ss-mm-HH-dd-MM-yy-fff");
 		File.WriteAllBytes (Application.persistentDataPath + "/ARColor_View_" + date + ".png", bytes);
 
 		// The file is written to persistent data first and then moved into the DCIM folder, which

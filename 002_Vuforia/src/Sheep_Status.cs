@@ -122,6 +122,9 @@ public class Sheep_Status : MonoBehaviour {
                 Can_Jump                                = false;
                 End_play                                = false;
                 GO_Move                                 = false;               
+                // A new visit drops and jumps again: the drop waits for Sheep_Show_Down anew.
+                Is_Play_Down                            = false;
+                Can_Play_Down                           = false;
 
                 Get_AI_Sheep_1                          = GameObject.Find("Sheep_Object (1)");
 

@@ -82,14 +82,18 @@ namespace Vuforia
     {
         public static VuforiaRenderer Instance { get; internal set; } = new VuforiaRenderer();
 
-        Texture2D background;
+        Texture background;
+        bool given;
 
-        // A blank texture of the screen's size (made again when the screen size changes or it was destroyed).
+        // Host: the texture VideoBackgroundTexture gives from now on (null: no camera picture).
+        public void SetVideoBackgroundTexture(Texture texture) { background = texture; given = true; }
+
+        // Unless given: a blank texture of the screen's size (made again when the screen size changes or it was destroyed).
         public Texture VideoBackgroundTexture
         {
             get
             {
-                if (background == null || background.width != Screen.width || background.height != Screen.height)
+                if (!given && (background == null || background.width != Screen.width || background.height != Screen.height))
                     background = new Texture2D(Screen.width, Screen.height);
                 return background;
             }

@@ -409,6 +409,9 @@ public class ArCardTests : SceneTest
         Click(CloseAt);  // close clears the colouring
         Assert.True(pig == null);
         Assert.False(New_Capture_Camera.Show_AR_Color || c.Picture_UI.activeSelf || c.Picture_Frame.activeSelf);
+        VuforiaRenderer.Instance.SetVideoBackgroundTexture(null);  // no camera picture: nothing captured
+        See(true, s.ColourPage); Frames(14);  // the pig shows in the colours captured before
+        Assert.Equal((64, 48), (s.PigMat.mainTexture.width, s.PigMat.mainTexture.height));
         Assert.Empty(Host.Errors);
     }
 
@@ -521,6 +524,59 @@ public class ArCardTests : SceneTest
         Assert.Same(s.Cards[Dog].transform, dog.transform.parent);
         Assert.True(Near(Vector3.zero, dog.transform.localPosition));
         Assert.Equal("Rotation_Size", dog.tag);
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void ArCard_MagicCard_SheepAndCowPerformAgainOnASecondSceneryVisit()
+    {
+        var s = Build();
+        var m = s.Cam.GetComponent<AR_Show_Control>().Magic_Card_Control_CS;
+        (s.Cards[5].name, s.Cards[2].name) = ("Card_Sheep_ImageTarget", "Card_Cow_ImageTarget");
+        var sheep = m.Animail_Object[5] = Host.Prefab("Sheep_Object");
+        var st = sheep.AddComponent<Sheep_Status>();
+        st.Show_Down_Animation = Anim(sheep, "Show_Down");
+        st.Show_Down_Animation.gameObject.AddComponent<Sheep_Show_Down>();
+        st.Sheep_Animation = Anim(sheep, "Sheep_ani").gameObject;
+        (st.Sheep_Move_pos, st.Move_Speed, st.Rotate_line, st.dis, st.ParticleObject) = (new GameObject[1], 0.1f, 0.5f, 0.2f, Host.Prefab("Fx"));
+        var field = m.Animal_Environment_Object[5] = Host.Prefab("Sheep_Environment_Animation");
+        field.AddComponent<Animator>();
+        Child(field, "Sheep_Animation_pos", new Vector3(0, 0, -3));
+        var end = Child(field, "Main_Sheep_Move_Pos0", new Vector3(0.1364f, 0, 1.5f)).transform.position;
+        var next = Child(field, "Sheep_Object (1)").AddComponent<Sheep_Jump_Animation>();
+        (next.Sheep_Animation, next.Stop_Dis, next.Is_first) = (Anim(next.gameObject, "Ani").gameObject, 100, true);  // waits behind the leader
+        var cow = m.Animail_Object[2] = Host.Prefab("Cow_Object");
+        var ct = cow.AddComponent<Cow_Status>();
+        (ct.Show_Down_Animation, ct.Cow_Animation) = (Anim(cow, "Show_Down"), Anim(cow, "Cow_ani").gameObject);
+        (ct.Move_Speed, ct.Rotate_line, ct.dis, ct.ParticleObject) = (0.1f, 0.5f, 0.2f, st.ParticleObject);
+        var pond = m.Animal_Environment_Object[2] = Host.Prefab("Cow_Environment_Animation");
+        Child(pond, "Cow_Start_pos");
+        Child(pond, "Cow_Drinking_pos", new Vector3(0, 0, 3));
+        foreach (var a in new[] { sheep, cow })
+        {
+            a.AddComponent<BoxCollider>();
+            Tappable(a, a.transform.GetChild(1).gameObject, "Moo");
+        }
+        Frames(1);
+        See(true, s.Cards[5]); Frames(2);
+        var go = GameObject.Find("Sheep_Object(Clone)");
+        for (int visit = 0; visit < 2; visit++)
+        {
+            See(true, s.EnvCard); Frames(3);  // the sheep drops onto the field, jumps the fence and walks on
+            go.GetComponentInChildren<Sheep_Show_Down>().Play_Down();  // the drop clip's event
+            Frames(60);
+            Assert.True(Vector3.Distance(end, go.transform.position) < 0.3f);
+            See(false, s.EnvCard); Frames(2);  // back onto its card
+            Assert.Same(s.Cards[5].transform, go.transform.parent);
+        }
+        See(false, s.Cards[5]); See(true, s.Cards[2]); Frames(2);
+        var anim = GameObject.Find("Cow_Object(Clone)").GetComponent<Cow_Status>().Cow_Animation.GetComponent<Animator>();
+        for (int visit = 0; visit < 2; visit++)
+        {
+            See(true, s.EnvCard); Frames(15);  // the cow walks to the drinking point
+            Assert.True(Is(anim, "Walk"));
+            See(false, s.EnvCard); Frames(2);
+        }
         Assert.Empty(Host.Errors);
     }
 }

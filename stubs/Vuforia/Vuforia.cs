@@ -14,7 +14,7 @@ namespace Vuforia
         public void SetStatus(Status status) { CurrentStatus = status; }
     }
 
-    // Bases of the concrete behaviours in 002_Vuforia/src/Vuforia.
+    // Bases of the concrete behaviours in src/Vuforia.
     public class ImageTargetAbstractBehaviour : TrackableBehaviour { }
     public class CylinderTargetAbstractBehaviour : TrackableBehaviour { }
     public class CloudRecoAbstractBehaviour : MonoBehaviour { }

@@ -8,7 +8,4 @@ public class Fun_Set_Audio : MonoBehaviour
 	/// Each element holds one group of clips, filled in the editor.
 	/// </summary>
 	public Original_Clip[] Original;
-	
-	public virtual void  Main (){
-	}
 }

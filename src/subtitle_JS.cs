@@ -7,8 +7,4 @@ public class subtitle_JS : MonoBehaviour
 	/// One Languagetexttime entry per language, each holding its own times and lines.
 	/// </summary>
 	public Languagetexttime[] languagetexttime;	
-
-	public virtual void Main (){
-		
-	}
 }

@@ -405,31 +405,31 @@ public class CarGameSystem : MonoBehaviour
 	
 	public virtual void CardShuffle()
 	{
-		int i;
-		var j = false;
+		int position;
+		var repeated = false;
 		thisPositionNumber = 0;
 		// Fills CardPositionsRange with a random permutation of position indices by retrying any
 		// repeat; on a repeat the index steps back so the increment lands on the same slot.
 		while (thisPositionNumber < CardPositionsRange.Length)
 		{
-			i = Random.Range(0, CardPositions.Length);
+			position = Random.Range(0, CardPositions.Length);
 			for (int w = 0; w < (thisPositionNumber); w++)
 			{
-				if (i == CardPositionsRange[w])
+				if (position == CardPositionsRange[w])
 				{
-					j = true;
+					repeated = true;
 				}
 			}
-			if (j)
+			if (repeated)
 			{
-				j = false;
+				repeated = false;
 				thisPositionNumber--;
 			}
 			else
 			{
-				if (!j)
+				if (!repeated)
 				{
-					CardPositionsRange[thisPositionNumber] = i;
+					CardPositionsRange[thisPositionNumber] = position;
 				}
 			}
 			thisPositionNumber++;

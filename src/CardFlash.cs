@@ -23,7 +23,7 @@ public class CardFlash : MonoBehaviour
 	{
 		playani[0].enabled = true;
 		playani[1].enabled = true;
-		(playani[0] as SpriteRenderer).GetComponent<Animation>().Play();
-		(playani[1] as SpriteRenderer).GetComponent<Animation>().Play();
+		playani[0].GetComponent<Animation>().Play();
+		playani[1].GetComponent<Animation>().Play();
 	}
 }

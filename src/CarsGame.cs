@@ -21,8 +21,8 @@ public class CarsGame : MonoBehaviour
 	public virtual void Start()
 	{
 		Touch_Sound = GameObject.Find("Touch_Button_Card");
-		Cameras = ((Camera)(GameObject.Find("CardCamera").GetComponent("Camera")));
-		anims = ((Animator)(gameObject.GetComponent("Animator")));
+		Cameras = GameObject.Find("CardCamera").GetComponent<Camera>();
+		anims = gameObject.GetComponent<Animator>();
 		TimesEndss = 0.2f;
 		StartRotationY = 0;
 	}
@@ -92,7 +92,7 @@ public class CarsGame : MonoBehaviour
 		// with its timer at rest, and no cooldown or match is pending.
 		if ((Physics.Raycast(ray, out hit, 1000f) && Input.GetMouseButtonDown(0) && CarGameSystem.TouchNumberOfTimes < 2 && !IsBinGoBool && TimesEndss == 0.2f && !(CarGameSystem.DelTimes > 0) && !(CarGameSystem.Touch_Card_Delat_Time > 0) && Input.GetMouseButtonDown(0) && (hit.transform.gameObject == gameObject && !IsTouchs && CarGameSystem.IsBinGoNumber == 0)))
 		{
-			((Touch_Sound.GetComponent(typeof(AudioSource))) as AudioSource).Play();
+			Touch_Sound.GetComponent<AudioSource>().Play();
 			anims.SetBool("TouchTurn", true);
 			IsTouchs = true;
 			CarGameSystem.TouchNumberOfTimes++;

@@ -177,7 +177,7 @@ public class DuckContorl : MonoBehaviour
 		}
 		if (Startplay.startgo)
 		{
-			Vector3 vector = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			Vector3 pointer = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 			RaycastHit raycastHit = default(RaycastHit);
 			// While dead, input is ignored until a die or giddy effect clears dieisRight.
@@ -191,14 +191,12 @@ public class DuckContorl : MonoBehaviour
 				}
 				if (gomove)
 				{
-					LookTarget.position = new Vector3(vector.x, vector.y, MoveObj.transform.position.z);
+					LookTarget.position = new Vector3(pointer.x, pointer.y, MoveObj.transform.position.z);
 					// The duck follows the pointer only when it is more than 15 units away, so
 					// small jitters near it do not spin it.
 					if (!(Vector3.Distance(MoveObj.transform.position, LookTarget.position) <= 15f))
 					{
-						Vector3 vector2 = LookTarget.position - MoveObj.transform.position;
-						Quaternion quaternion = Quaternion.LookRotation(vector2);
-						MoveObj.transform.rotation = quaternion;
+						MoveObj.transform.rotation = Quaternion.LookRotation(LookTarget.position - MoveObj.transform.position);
 						// LookRotation gives yaw near 0 when pointing straight up or down; yaw is
 						// forced to 90 or 270 so the sprite keeps facing the screen.
 						if (!(MoveObj.transform.eulerAngles.x < 269f) && !(MoveObj.transform.eulerAngles.y < -0.2f) && !(MoveObj.transform.eulerAngles.y > 0.2f))
@@ -214,10 +212,10 @@ public class DuckContorl : MonoBehaviour
 							MoveObj.transform.eulerAngles = eulerAngles2;
 						}
 						Vector3 position = MoveObj.transform.position;
-						position.x = vector.x;
+						position.x = pointer.x;
 						MoveObj.transform.position = position;
 						Vector3 position2 = MoveObj.transform.position;
-						position2.y = vector.y;
+						position2.y = pointer.y;
 						MoveObj.transform.position = position2;
 					}
 					if (Input.GetMouseButtonUp(0))
@@ -237,17 +235,14 @@ public class DuckContorl : MonoBehaviour
 		if (!startposition)
 		{
 			startduckposition = MoveObj.transform.position;
-			int num = 270;
 			Vector3 eulerAngles3 = MoveObj.transform.eulerAngles;
-			eulerAngles3.x = num;
+			eulerAngles3.x = 270;
 			MoveObj.transform.eulerAngles = eulerAngles3;
-			int num2 = 90;
 			Vector3 eulerAngles4 = MoveObj.transform.eulerAngles;
-			eulerAngles4.y = num2;
+			eulerAngles4.y = 90;
 			MoveObj.transform.eulerAngles = eulerAngles4;
-			int num3 = 0;
 			Vector3 eulerAngles5 = MoveObj.transform.eulerAngles;
-			eulerAngles5.z = num3;
+			eulerAngles5.z = 0;
 			MoveObj.transform.eulerAngles = eulerAngles5;
 			startposition = true;
 		}
@@ -319,17 +314,14 @@ public class DuckContorl : MonoBehaviour
 				// its timer ends.
 				UnityEngine.Object.Instantiate(duckgiddy, MoveObj.transform.position, duckdie.transform.rotation);
 				MoveObj.transform.position = spawnpoint[0].transform.position;
-				float x = spawnpoint[0].transform.eulerAngles.x;
 				Vector3 eulerAngles = MoveObj.transform.eulerAngles;
-				eulerAngles.x = x;
+				eulerAngles.x = spawnpoint[0].transform.eulerAngles.x;
 				MoveObj.transform.eulerAngles = eulerAngles;
-				float y = spawnpoint[0].transform.eulerAngles.y;
 				Vector3 eulerAngles2 = MoveObj.transform.eulerAngles;
-				eulerAngles2.y = y;
+				eulerAngles2.y = spawnpoint[0].transform.eulerAngles.y;
 				MoveObj.transform.eulerAngles = eulerAngles2;
-				int num = 0;
 				Vector3 eulerAngles3 = MoveObj.transform.eulerAngles;
-				eulerAngles3.z = num;
+				eulerAngles3.z = 0;
 				MoveObj.transform.eulerAngles = eulerAngles3;
 				dieisRight = true;
 				ducksprite.enabled = false;
@@ -346,17 +338,14 @@ public class DuckContorl : MonoBehaviour
 			{
 				UnityEngine.Object.Instantiate(duckgiddy, MoveObj.transform.position, duckdie.transform.rotation);
 				MoveObj.transform.position = spawnpoint[1].transform.position;
-				float x2 = spawnpoint[1].transform.eulerAngles.x;
 				Vector3 eulerAngles4 = MoveObj.transform.eulerAngles;
-				eulerAngles4.x = x2;
+				eulerAngles4.x = spawnpoint[1].transform.eulerAngles.x;
 				MoveObj.transform.eulerAngles = eulerAngles4;
-				float y2 = spawnpoint[1].transform.eulerAngles.y;
 				Vector3 eulerAngles5 = MoveObj.transform.eulerAngles;
-				eulerAngles5.y = y2;
+				eulerAngles5.y = spawnpoint[1].transform.eulerAngles.y;
 				MoveObj.transform.eulerAngles = eulerAngles5;
-				int num2 = 0;
 				Vector3 eulerAngles6 = MoveObj.transform.eulerAngles;
-				eulerAngles6.z = num2;
+				eulerAngles6.z = 0;
 				MoveObj.transform.eulerAngles = eulerAngles6;
 				dieisRight = true;
 				ducksprite.enabled = false;
@@ -373,17 +362,14 @@ public class DuckContorl : MonoBehaviour
 			{
 				UnityEngine.Object.Instantiate(duckgiddy, MoveObj.transform.position, duckdie.transform.rotation);
 				MoveObj.transform.position = spawnpoint[2].transform.position;
-				float x3 = spawnpoint[2].transform.eulerAngles.x;
 				Vector3 eulerAngles7 = MoveObj.transform.eulerAngles;
-				eulerAngles7.x = x3;
+				eulerAngles7.x = spawnpoint[2].transform.eulerAngles.x;
 				MoveObj.transform.eulerAngles = eulerAngles7;
-				float y3 = spawnpoint[2].transform.eulerAngles.y;
 				Vector3 eulerAngles8 = MoveObj.transform.eulerAngles;
-				eulerAngles8.y = y3;
+				eulerAngles8.y = spawnpoint[2].transform.eulerAngles.y;
 				MoveObj.transform.eulerAngles = eulerAngles8;
-				int num3 = 0;
 				Vector3 eulerAngles9 = MoveObj.transform.eulerAngles;
-				eulerAngles9.z = num3;
+				eulerAngles9.z = 0;
 				MoveObj.transform.eulerAngles = eulerAngles9;
 				dieisRight = true;
 				ducksprite.enabled = false;
@@ -400,17 +386,14 @@ public class DuckContorl : MonoBehaviour
 			{
 				UnityEngine.Object.Instantiate(duckgiddy, MoveObj.transform.position, duckdie.transform.rotation);
 				MoveObj.transform.position = spawnpoint[3].transform.position;
-				float x4 = spawnpoint[3].transform.eulerAngles.x;
 				Vector3 eulerAngles10 = MoveObj.transform.eulerAngles;
-				eulerAngles10.x = x4;
+				eulerAngles10.x = spawnpoint[3].transform.eulerAngles.x;
 				MoveObj.transform.eulerAngles = eulerAngles10;
-				float y4 = spawnpoint[3].transform.eulerAngles.y;
 				Vector3 eulerAngles11 = MoveObj.transform.eulerAngles;
-				eulerAngles11.y = y4;
+				eulerAngles11.y = spawnpoint[3].transform.eulerAngles.y;
 				MoveObj.transform.eulerAngles = eulerAngles11;
-				int num4 = 0;
 				Vector3 eulerAngles12 = MoveObj.transform.eulerAngles;
-				eulerAngles12.z = num4;
+				eulerAngles12.z = 0;
 				MoveObj.transform.eulerAngles = eulerAngles12;
 				dieisRight = true;
 				ducksprite.enabled = false;
@@ -430,17 +413,14 @@ public class DuckContorl : MonoBehaviour
 				ducklife--;
 				UnityEngine.Object.Instantiate(duckdie, MoveObj.transform.position, duckdie.transform.rotation);
 				MoveObj.transform.position = startduckposition;
-				int num5 = 270;
 				Vector3 eulerAngles13 = MoveObj.transform.eulerAngles;
-				eulerAngles13.x = num5;
+				eulerAngles13.x = 270;
 				MoveObj.transform.eulerAngles = eulerAngles13;
-				int num6 = 90;
 				Vector3 eulerAngles14 = MoveObj.transform.eulerAngles;
-				eulerAngles14.y = num6;
+				eulerAngles14.y = 90;
 				MoveObj.transform.eulerAngles = eulerAngles14;
-				int num7 = 0;
 				Vector3 eulerAngles15 = MoveObj.transform.eulerAngles;
-				eulerAngles15.z = num7;
+				eulerAngles15.z = 0;
 				MoveObj.transform.eulerAngles = eulerAngles15;
 				dieisRight = true;
 				ducksprite.enabled = false;
@@ -458,17 +438,14 @@ public class DuckContorl : MonoBehaviour
 				ducklife--;
 				UnityEngine.Object.Instantiate(duckdie, MoveObj.transform.position, duckdie.transform.rotation);
 				MoveObj.transform.position = startduckposition;
-				int num8 = 270;
 				Vector3 eulerAngles16 = MoveObj.transform.eulerAngles;
-				eulerAngles16.x = num8;
+				eulerAngles16.x = 270;
 				MoveObj.transform.eulerAngles = eulerAngles16;
-				int num9 = 90;
 				Vector3 eulerAngles17 = MoveObj.transform.eulerAngles;
-				eulerAngles17.y = num9;
+				eulerAngles17.y = 90;
 				MoveObj.transform.eulerAngles = eulerAngles17;
-				int num10 = 0;
 				Vector3 eulerAngles18 = MoveObj.transform.eulerAngles;
-				eulerAngles18.z = num10;
+				eulerAngles18.z = 0;
 				MoveObj.transform.eulerAngles = eulerAngles18;
 				dieisRight = true;
 				ducksprite.enabled = false;

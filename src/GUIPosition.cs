@@ -32,7 +32,7 @@ public class GUIPosition : MonoBehaviour
 		{
 			AllText[j].pixelOffset = new Vector2(AllText[j].pixelOffset.x * Proportions.x, AllText[j].pixelOffset.y * Proportions.y);
 			// Font size uses the mean of both factors, e.g. 20 at 1.25 and 0.9375 becomes 21.
-			AllText[j].fontSize = (int)((float)AllText[j].fontSize * (Proportions.x + Proportions.y) / 2f);
+			AllText[j].fontSize = (int)(AllText[j].fontSize * (Proportions.x + Proportions.y) / 2f);
 		}
 	}
 }

@@ -10,7 +10,7 @@ public class Test1 : MonoBehaviour
 	
 	public virtual void Start()
 	{
-		MaCamerasOBJ = ((Camera)(GameObject.Find("ScenceCamera").GetComponent("Camera")));
+		MaCamerasOBJ = GameObject.Find("ScenceCamera").GetComponent<Camera>();
 		MaCamerasOBJ.gameObject.SetActive(false);
 	}
 	

@@ -138,10 +138,10 @@ public class Bird_Status : MonoBehaviour
             // frame rate; with Move_Speed 0.01 at 60 fps the bird moves 0.6 units a second.
             transform.Translate(Vector3.forward * Move_Speed);
             Vector3 relativePos = Bird_Singing_Pos.transform.position - transform.position;
-            Quaternion TargetPos = Quaternion.LookRotation(relativePos);
+            Quaternion TargetRotation = Quaternion.LookRotation(relativePos);
             // Rotate_line is a 0..1 fraction turned per frame; at 0.1 the bird closes about a
             // tenth of the remaining angle each frame.
-            transform.rotation = Quaternion.Slerp(transform.rotation, TargetPos, Rotate_line);
+            transform.rotation = Quaternion.Slerp(transform.rotation, TargetRotation, Rotate_line);
         }
         pos_dis = Vector3.Distance(transform.position, Bird_Singing_Pos.transform.position);
         if (pos_dis < dis)

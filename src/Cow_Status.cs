@@ -130,8 +130,8 @@ public class Cow_Status : MonoBehaviour
             // The step is per frame, not scaled by time, so walk speed depends on the frame rate.
             transform.Translate(Vector3.forward * Move_Speed);
             Vector3 relativePos = Cow_Drinking_pos.transform.position - transform.position;
-            Quaternion TargetPos = Quaternion.LookRotation(relativePos);
-            transform.rotation = Quaternion.Slerp(transform.rotation, TargetPos, Rotate_line);
+            Quaternion TargetRotation = Quaternion.LookRotation(relativePos);
+            transform.rotation = Quaternion.Slerp(transform.rotation, TargetRotation, Rotate_line);
         }
         pos_dis = Vector3.Distance(transform.position, Cow_Drinking_pos.transform.position);
         if (pos_dis < dis)

@@ -60,9 +60,9 @@ public class Sheep_Jump_Animation : MonoBehaviour {
         // Once the jump starts (Close_Get), distance to the leader no longer gates movement, so
         // the sheep is not stopped mid-jump.
         if (Next_Sheep != null && !Close_Get){
-            float Stop = Vector3.Distance(this.transform.position,Next_Sheep.transform.position);
+            float Next_Sheep_Dis = Vector3.Distance(this.transform.position,Next_Sheep.transform.position);
 
-            if (Stop < Stop_Dis) {
+            if (Next_Sheep_Dis < Stop_Dis) {
                 Go_Move     = false;
             }else {
                 Go_Move     = true;
